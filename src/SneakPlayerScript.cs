@@ -175,7 +175,7 @@ public class SneakPlayerScript : MonoBehaviour
 	// python or hips is missing.
 	if((hit.rigidbody)&&( hit.rigidbody.tag == "Enemy" )&& hit.transform.gameObject.transform.Find("MainMesh").gameObject.activeSelf)
 			{
-				 autoWalk scriptWitness = hit.transform.gameObject.GetComponent<autoWalk>();
+				 sneakautoWalk scriptWitness = hit.transform.gameObject.GetComponent<sneakautoWalk>();
 					scriptWitness.health-=(gameController.GetComponent<TheSneakGameController>().bulletStrength);	
 				
 				GameObject explosion1 = Instantiate(explosionPreFab,hit.point,spawnPoint.transform.rotation) as GameObject;
@@ -184,7 +184,7 @@ public class SneakPlayerScript : MonoBehaviour
 				// hit.
 				GetDistanceToGround(hit.transform.Find("MainMesh").transform.Find("python").transform.Find("hips").transform.position);
 					
-					if (hit.transform.gameObject.GetComponent<autoWalk>().health<=0)
+					if (hit.transform.gameObject.GetComponent<sneakautoWalk>().health<=0)
 					{
 				hit.rigidbody.AddForceAtPosition(spawnPoint.transform.forward * size, hit.point);
 				GetDistanceToGround(hit.transform.Find("MainMesh").transform.Find("python").transform.Find("hips").transform.position);

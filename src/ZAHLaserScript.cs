@@ -219,7 +219,7 @@ public class ZAHLaserScript : MonoBehaviour {
 		 	}
 		 		//ZOMBIE DOG
 		 	if(hit.rigidbody && hit.rigidbody.tag == "ZombieDog" && hit.transform.gameObject.transform.Find("MainMesh").gameObject.activeSelf){
-			hit.transform.gameObject.GetComponent<ZombieDogScript>().health -= gameController.GetComponent<SmashTVGameController>().bulletStrength;
+			hit.transform.gameObject.GetComponent<ZombieDogScript>().health -= gameController.GetComponent<ZombieAlienHunter>().bulletStrength;
 			GameObject myBol3 = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
 			Destroy(myBol3, 0.5f);
 			Vector3 test = new Vector3(hit.point.x, hit.point.y + 0.5f, hit.point.z	);
