@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -21,12 +22,33 @@ public abstract class Scene
 
     protected static GameObject Make(string name, params Type[] components) => new GameObject(name, components);
 
+    protected static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        GameObject o = Make(name, components);
+        o.transform.parent = parent.transform;
+        o.transform.localPosition = Vector3.zero;
+        return o;
+    }
+
+    // Nested children, each under the one before; returns the last.
+    protected static GameObject Chain(GameObject root, params string[] names) =>
+        names.Aggregate(root, (parent, name) => Child(parent, name));
+
     // A box at a place; a trigger when asked.
     protected static GameObject Box(string name, Vector3 at, bool trigger = false, params Type[] components)
     {
         GameObject o = Make(name, components);
         o.AddComponent<BoxCollider>().isTrigger = trigger;
         o.transform.position = at;
+        return o;
+    }
+
+    // A tagged body that stays where it is put (a kinematic Rigidbody with a box).
+    protected static GameObject Body(string tag, Vector3 at, params Type[] components)
+    {
+        GameObject o = Box(tag, at, false, components);
+        o.tag = tag;
+        o.AddComponent<Rigidbody>().isKinematic = true;
         return o;
     }
 
@@ -38,6 +60,41 @@ public abstract class Scene
         foreach (Type t in components) p.AddComponent(t);
         return p;
     }
+
+    // The object named GameController with its three sounds and the controller T, after the named
+    // objects that the controller looks up.
+    protected static T Controller<T>(params string[] objects) where T : Component
+    {
+        foreach (string name in objects) Make(name);
+        return Make("GameController", typeof(AudioSource), typeof(AudioSource), typeof(AudioSource)).AddComponent<T>();
+    }
+
+    // A Player holding the gun script T (LaserScript, ZAHLaserScript or SneakPlayerScript): a camera
+    // and muzzle looking along +z, the flashes, the gun's animation, a beam and a sound. Every effect
+    // is one placeholder prefab; the ragdoll has MainMesh/python/hips with a body.
+    protected static T Gun<T>(Vector3 at) where T : MonoBehaviour
+    {
+        GameObject player = Make("Player", typeof(LineRenderer), typeof(AudioSource));
+        player.tag = "Player";
+        player.transform.position = at;
+        dynamic gun = player.AddComponent<T>();
+        GameObject camera = Child(player, "Camera");
+        gun.inputCamera = camera;
+        gun.spawnPoint = gun.spawnPoint1 = gun.spawnPoint2 = Child(camera, "Muzzle");
+        gun.MuzzleFlash = Child(camera, "MuzzleFlash");
+        gun.MuzzleFlash2 = Child(camera, "MuzzleFlash2");
+        gun.gunObject = Child(camera, "Gun", typeof(Animation));
+        gun.explosionPreFab = gun.explosion2PreFab = gun.gorePreFab = gun.bloodPreFab = gun.bloodPreFab2 = gun.decalHitWall = Prefab("Effect");
+        GameObject ragDoll = Prefab("RagDoll");
+        Chain(ragDoll, "MainMesh", "python", "hips").AddComponent<Rigidbody>();
+        gun.ragDollPreFab = ragDoll;
+        return (T)gun;
+    }
+
+    protected static void Tap(GameObject button) => button.SendMessage("OnMouseDown");
+
+    // How many controls the last frame drew with this text.
+    protected static int Drawn(string kind, string text) => GUI.controls.Count(c => c.kind == kind && c.text == text);
 
     protected static void Step(int frames = 1, float dt = 0.02f)
     {
