@@ -3,37 +3,316 @@ using Xunit;
 
 public class ArenaTests : Scene
 {
-    [Fact]
-    public void J03_ArenaGun()
+    // The arena's GameController at a level, with the objects its Awake looks up; no zombies, and
+    // no UFOs (they launch only when ufoTimer is above 54).
+    static SmashTVGameController Arena(int level = 0)
     {
-        var game = Controller<SmashTVGameController>("restartScreen", "exitScreen", "DeathScreen", "BloodScreen", "PlayerVR", "AssaultGun", "adMobObject");
-        GameObject.Find("adMobObject").AddComponent<adMobScript>();
-        var gun = Gun<LaserScript>(new Vector3(0, 1, 0));
-        gun.mobile = false;
-        var cube = Body("CubeTarget", new Vector3(0, 1, 5), typeof(cubeScript));
-        cube.GetComponent<cubeScript>().health = 0;
+        Host.LoadLevel(level);
+        Make("adMobObject", typeof(adMobScript));
+        var game = Controller<SmashTVGameController>("restartScreen", "exitScreen", "DeathScreen", "BloodScreen", "FirstPersonPlayer", "PlayerVR", "Gun", "AssaultGun");
+        game.ZombieNumber = 0;
+        game.ufoTimer = 50;
+        return game;
+    }
+
+    // The menu: MenuScreen and its named objects; the first nine are buttons 0 to 8 (the free
+    // build's store link as 3), and VRMode is the paid build's button 3.
+    static GameObject[] buttons;
+
+    static MenuScript Menu(bool paid = false)
+    {
+        var menu = Make("MenuScreen", typeof(AudioSource), typeof(AudioSource)).AddComponent<MenuScript>();
+        menu.isPaid = paid;
+        string[] names = { "MainTitle", "newGame", "continueGame", "Store", "Quit", "OtherGame", "Settings", "ShowCrossHair", "Back",
+            "VRMode", "VRModeOn", "VRModeOff", "ShowCrossHairYes", "ShowCrossHairNo", "ShowCrossHairLeft", "ShowCrossHairRight" };
+        buttons = new GameObject[names.Length];
+        for (int i = 0; i < names.Length; i++)
+            (buttons[i] = Box(names[i], Vector3.zero, false, typeof(MenuClickScript))).GetComponent<MenuClickScript>().typeOfButton = i < 9 ? i : i == 9 ? 3 : -1;
+        Make("adMobObject", typeof(adMobScript));
         Step();
-        Input.SetButton("Fire1", true);
+        return menu;
+    }
+
+    // A tap on a button, after a frame: the engine starts a shown button's script before a tap.
+    static void Press(MenuScript menu, int button)
+    {
         Step();
-        Assert.True(gun.GetComponent<LineRenderer>().enabled);
-        Assert.Equal(new Vector3(0, 1, 4.5f), gun.GetComponent<LineRenderer>().GetPosition(1));
-        Assert.Equal(-1, cube.GetComponent<cubeScript>().health);
-        Step();
-        Assert.False(cube);
-        Assert.False(gun.GetComponent<LineRenderer>().enabled);
+        Tap(buttons[button]);
     }
 
     [Fact]
-    public void J14_Walls()
+    public void J01_MainMenu()
     {
-        Box("Wall", new Vector3(0, 0, 4), true, typeof(WallCollider));
-        GameObject missile = Box("Missle", Vector3.zero, true, typeof(Rigidbody));
-        missile.tag = "Missle";
-        missile.rigidbody.useGravity = false;
-        missile.rigidbody.velocity = new Vector3(0, 0, 50);
-        Step(2);
-        Assert.True(missile);
+        MenuScript menu = Menu();
+        var banner = GameObject.Find("adMobObject").GetComponent<adMobScript>().bannerView;
+        Assert.True(banner.Loaded && banner.Shown);
+        Assert.True(GameObject.Find("MainTitle"));
+        Assert.False(GameObject.Find("newGame") || GameObject.Find("Settings") || GameObject.Find("Back"));
+        Press(menu, 0);
+        Assert.False(menu.MainTitle.activeSelf);
+        Assert.True(menu.newGame.activeSelf && menu.noise1.isPlaying);
+        Assert.False(menu.continueGame.activeSelf || menu.VRmode.activeSelf || menu.settings.activeSelf);
+        Press(menu, 1);
+        Assert.Equal(1, PlayerPrefs.GetInt("currentLevel"));
+        Assert.False(banner.Shown);
+        Assert.Equal(1, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void MenuContinueStoreAndQuit()
+    {
+        MenuScript menu = Menu();
+        Press(menu, 0);
+        Press(menu, 3);
+        Assert.Equal("http://play.google.com/store/apps/details?id=syrara", Application.openedURL);
+        Assert.False(SmashTVGameController.isVR);
+        Press(menu, 5);
+        Assert.Contains("killerabducted", Application.openedURL);
+        Assert.False(Application.quitRequested);
+        Input.PressKey(KeyCode.Escape);
         Step();
-        Assert.False(missile);
+        Assert.True(Application.quitRequested);
+        Press(menu, 2);
+        Assert.Equal(0, Application.loadedLevel);
+        menu.continueGame.SetActive(true);
+        Press(menu, 2);
+        Assert.Equal(1, Application.loadedLevel);
+        PlayerPrefs.SetInt("currentLevel", 4);
+        Host.LoadLevel(0);
+        menu = Menu();
+        Press(menu, 0);
+        Assert.True(menu.continueGame.activeSelf);
+        Press(menu, 2);
+        Assert.Equal(4, Application.loadedLevel);
+
+        Host.Reset();
+        menu = Menu(paid: true);
+        Press(menu, 0);
+        Assert.True(menu.VRmode.activeSelf && menu.VRmodeOff.activeSelf && menu.settings.activeSelf);
+        Press(menu, 9);
+        Assert.True(SmashTVGameController.isVR && menu.VRmodeOn.activeSelf && !menu.VRmodeOff.activeSelf);
+        Press(menu, 9);
+        Assert.False(SmashTVGameController.isVR || menu.VRmodeOn.activeSelf);
+        Press(menu, 4);
+        Assert.True(Application.quitRequested);
+    }
+
+    [Fact]
+    public void MenuCrosshairCycle()
+    {
+        MenuScript menu = Menu(paid: true);
+        GameObject[] shown = { menu.showCrosshairYes, menu.showCrosshairNo, menu.showCrosshairLeft, menu.showCrosshairRight };
+        Press(menu, 0);
+        SmashTVGameController.showCrossHair = 2;
+        Press(menu, 6);
+        Assert.True(menu.back.activeSelf && menu.showCrosshair.activeSelf && shown[2].activeSelf);
+        Assert.False(menu.newGame.activeSelf || menu.settings.activeSelf || shown[0].activeSelf);
+        foreach (int next in new[] { 3, 0, 1, 2 })
+        {
+            Press(menu, 7);
+            Assert.Equal(next, SmashTVGameController.showCrossHair);
+            for (int i = 0; i < 4; i++) Assert.Equal(i == next, shown[i].activeSelf);
+        }
+        Press(menu, 8);
+        Assert.True(menu.settings.activeSelf && menu.newGame.activeSelf && menu.VRmodeOff.activeSelf);
+        Assert.False(menu.back.activeSelf || menu.showCrosshair.activeSelf || shown[2].activeSelf);
+    }
+
+    [Fact]
+    public void J02_ArenaRound()
+    {
+        SmashTVGameController game = Arena(1);
+        game.ZombieNumber = 2;
+        game.femaleAlienPreFab = Prefab("Zombie");
+        Make("ZombieSpawn1").transform.position = new Vector3(1, 0, 5);
+        Make("ZombieSpawn2").transform.position = new Vector3(-1, 0, 5);
+        GameObject player = Make("Player");
+        Step();
+        foreach (string hidden in new[] { "restartScreen", "exitScreen", "DeathScreen", "BloodScreen", "PlayerVR", "AssaultGun" })
+            Assert.False(GameObject.Find(hidden));
+        Assert.True(GameObject.Find("FirstPersonPlayer") && game.Gun1.activeSelf);
+        Assert.True(game.adMobObject.GetComponent<adMobScript>().interstitial.IsLoaded());
+        GameObject first = GameObject.Find("Zombie(Clone)");
+        first.name = "first";
+        Assert.Equal(new Vector3(1, 0, 5), first.transform.position);
+        Assert.Equal(new Vector3(-1, 0, 5), GameObject.Find("Zombie(Clone)").transform.position);
+        Assert.Equal(1, Drawn("TextField", "hp:10"));
+        Assert.Equal(1, Drawn("Box", ""));
+
+        game.GameOver = true;
+        game.blood.SetActive(true);
+        game.bloodTimer = 0.05f;
+        game.caughtInBeam = true;
+        Step();
+        Assert.True(game.deathScreen.activeSelf && game.restartScreen.activeSelf && game.exitScreen.activeSelf);
+        Assert.False(game.GameOver);
+        Assert.Equal(0.001f, player.transform.position.y, 5);
+        Step(3);
+        Assert.False(game.blood.activeSelf);
+        game.kills = game.levelKills;
+        Step();
+        Assert.Equal(0, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void RoundWaitsOnLevel0AndCapsUfos()
+    {
+        SmashTVGameController game = Arena();
+        game.ZombieNumber = 1;
+        game.femaleAlienPreFab = Prefab("Zombie");
+        game.UFOPreFab = Prefab("UFO");
+        game.ufoTimer = 55;
+        Make("ZombieSpawn1");
+        for (int i = 1; i <= 10; i++) Make("UFOSpawnPoint" + i).transform.position = new Vector3(i, 20, 0);
+        Step(300);
+        Assert.False(GameObject.Find("Zombie(Clone)") || GameObject.Find("UFO(Clone)"));
+        game.StartGame();
+        Step(1000);
+        Assert.True(GameObject.Find("Zombie(Clone)"));
+        Assert.Equal(3, game.ufoCount);
+        Assert.Equal(20, GameObject.Find("UFO(Clone)").transform.position.y);
+        game.ufoCount = 0;
+        game.alienCount = game.maxAliens;
+        Step(1000);
+        Assert.Equal(0, game.ufoCount);
+    }
+
+    [Fact]
+    public void VRRigAndHud()
+    {
+        SmashTVGameController.isVR = true;
+        SmashTVGameController.showCrossHair = 2;
+        SmashTVGameController game = Arena();
+        Step();
+        Assert.False(GameObject.Find("FirstPersonPlayer"));
+        Assert.True(GameObject.Find("PlayerVR"));
+        Assert.Equal(2, Drawn("TextField", "hp:10"));
+        Assert.Equal(1, Drawn("Box", ""));
+        SmashTVGameController.showCrossHair = 0;
+        Step();
+        Assert.Equal(2, Drawn("Box", ""));
+        game.kills = game.levelKills;
+        Step();
+        Assert.Equal(2, Drawn("TextArea", "  Level Complete\n\nLoading Next Level..."));
+        Assert.Equal(0, Drawn("TextField", "hp:10"));
+    }
+
+    static GameObject Floor() => Box("Floor", new Vector3(0, -0.5f, 0)).Also(f => { f.layer = 8; f.GetComponent<BoxCollider>().size = new Vector3(100, 1, 100); });
+
+    [Fact]
+    public void J03_ArenaGun()
+    {
+        SmashTVGameController game = Arena();
+        var gun = Gun<LaserScript>(new Vector3(0, 1, 0));
+        GameObject floor = Floor();
+        GameObject zombie = Body("Enemy", new Vector3(0, 1, 5), typeof(autoWalk));
+        zombie.GetComponent<autoWalk>().enabled = false;
+        zombie.GetComponent<autoWalk>().health = 15;
+        Chain(zombie, "MainMesh", "python", "hips");
+        Step();
+        gun.laserFire();
+        LineRenderer beam = gun.GetComponent<LineRenderer>();
+        Assert.True(beam.enabled && gun.gun1.isPlaying && gun.MuzzleFlash.activeSelf);
+        Assert.Equal(new Vector3(0, 1, 0), beam.GetPosition(0));
+        Assert.Equal(new Vector3(0, 1, 4.5f), beam.GetPosition(1));
+        Assert.Equal(5, zombie.GetComponent<autoWalk>().health);
+        Assert.True(floor.transform.Find("Effect(Clone)"));
+        Step();
+        Assert.False(beam.enabled);
+        Step(50);
+        gun.laserFire();
+        Step();
+        Assert.False(zombie);
+        Assert.Equal(1, game.kills);
+        Assert.Equal(-1, game.zombieCount);
+        Assert.True(GameObject.Find("RagDoll(Clone)").transform.Find("MainMesh/python/hips").rigidbody.velocity.z > 0);
+    }
+
+    [Fact]
+    public void GunHitsByTag()
+    {
+        SmashTVGameController game = Arena();
+        game.ZombieNumber = 1;
+        game.femaleAlienPreFab = Prefab("Zombie");
+        Make("ZombieSpawn1");
+        var gun = Gun<LaserScript>(new Vector3(0, 1, 0));
+        Step();
+        GameObject Shoot(GameObject target)
+        {
+            gun.laserFire();
+            Step(60);
+            return target;
+        }
+        void Remove(GameObject o)
+        {
+            Object.Destroy(o);
+            Step();
+        }
+        Shoot(Body("Starter", new Vector3(0, 1, 5)));
+        Assert.True(GameObject.Find("Zombie(Clone)"));
+        Remove(GameObject.Find("Starter"));
+        GameObject cube = Body("CubeTarget", new Vector3(0, 1, 5), typeof(cubeScript));
+        cube.GetComponent<cubeScript>().health = 1;
+        Assert.True(Shoot(cube));
+        Assert.False(Shoot(cube));
+        GameObject wall = Shoot(Box("Wall", new Vector3(0, 1, 5)).Also(w => w.tag = "Level"));
+        Assert.True(wall.transform.Find("Effect(Clone)"));
+        Remove(wall);
+        GameObject barrel = Body("Barrel", new Vector3(0, 1, 5), typeof(explosion));
+        barrel.GetComponent<explosion>().explosionPreFab = Prefab("Burst");
+        Assert.False(Shoot(barrel));
+        Assert.Equal(new Vector3(0, 1, 5), GameObject.Find("Burst(Clone)").transform.position);
+        GameObject door = Make("Door");
+        GameObject button = Body("Button", new Vector3(0, 1, 5), typeof(AudioSource), typeof(Renderer));
+        button.AddComponent<buttonScript>().door = door;
+        Step();
+        Shoot(button);
+        Assert.Equal(4, door.transform.position.y);
+        Remove(button);
+        GameObject alien = Body("Alien", new Vector3(0, 1, 5), typeof(autoAlienWalk));
+        alien.GetComponent<autoAlienWalk>().enabled = false;
+        alien.GetComponent<autoAlienWalk>().health = 10;
+        Assert.True(Shoot(alien));
+        Assert.Equal(-0.029f, GameObject.Find("Effect(Clone)").transform.position.y);
+        Assert.False(Shoot(alien));
+        Assert.Equal(-1, game.alienCount);
+        GameObject dog = Body("ZombieDog", new Vector3(0, 1, 5), typeof(ZombieDogScript));
+        dog.GetComponent<ZombieDogScript>().enabled = false;
+        Child(dog, "MainMesh");
+        Assert.False(Shoot(dog));
+        Assert.Equal(2, game.kills);
+        Assert.Equal(-1, game.zombieCount);
+        gun.laserFire();
+        Assert.Equal(new Vector3(0, 1, 15), gun.GetComponent<LineRenderer>().GetPosition(1));
+    }
+
+    [Fact]
+    public void GunFireInputs()
+    {
+        Arena();
+        var gun = Gun<LaserScript>(new Vector3(0, 1, 0));
+        GameObject cube = Body("CubeTarget", new Vector3(0, 1, 5), typeof(cubeScript));
+        cubeScript target = cube.GetComponent<cubeScript>();
+        target.health = 20;
+        void Hold(string button, int frames)
+        {
+            Input.SetButton(button, true);
+            Step(frames);
+            Input.SetButton(button, false);
+            Step(60);
+        }
+        Hold("Fire1", 3);
+        Assert.Equal(20, target.health);
+        gun.mobile = false;
+        Hold("Fire1", 3);
+        Hold("Jump", 100);
+        Cardboard.SDK.CardboardTriggered = true;
+        Hold("none", 1);
+        Assert.Equal(17, target.health);
+        Cardboard.SDK.CardboardTriggered = false;
+        gun.autoFire = true;
+        gun.maxFireTime = 1.5f;
+        Hold("Fire1", 100);
+        Assert.Equal(15, target.health);
     }
 }

@@ -101,3 +101,13 @@ public abstract class Scene
         for (int i = 0; i < frames; i++) Host.Step(dt);
     }
 }
+
+static class SceneExtensions
+{
+    // Changes an object where it is made, and hands it on.
+    public static T Also<T>(this T o, System.Action<T> change)
+    {
+        change(o);
+        return o;
+    }
+}
