@@ -315,4 +315,102 @@ public class ArenaTests : Scene
         Hold("Fire1", 100);
         Assert.Equal(15, target.health);
     }
+
+    // A flat player: the gun, a character controller and the FPS controller with its four pads.
+    static FPSController Player(Vector3 at)
+    {
+        GameObject player = Gun<LaserScript>(at).gameObject;
+        player.AddComponent<CharacterController>();
+        var fps = player.AddComponent<FPSController>();
+        fps.cameraPivot = player.transform.Find("Camera");
+        Joystick Pad(string name) => Make(name, typeof(Joystick)).GetComponent<Joystick>();
+        fps.moveTouchPad = Pad("MovePad");
+        fps.rotateTouchPad = Pad("RotatePad");
+        fps.fireButton = Pad("FireButton");
+        fps.fireButton2 = Pad("FireButton2");
+        return fps;
+    }
+
+    static GameObject Missile(Vector3 at)
+    {
+        GameObject missile = Box("Missle", at, true, typeof(Rigidbody));
+        missile.tag = "Missle";
+        missile.rigidbody.isKinematic = true;
+        return missile;
+    }
+
+    [Fact]
+    public void J04_ArenaPlayer()
+    {
+        SmashTVGameController game = Arena();
+        Floor();
+        Make("PlayerSpawn").transform.position = new Vector3(2, 1, 0);
+        FPSController fps = Player(Vector3.zero);
+        Transform player = fps.transform;
+        Step();
+        Assert.Equal(new Vector3(2, 1, 0), player.position);
+        fps.moveTouchPad.Press(new Vector2(0.3f, 0.8f));
+        Step(50);
+        fps.moveTouchPad.Release();
+        Assert.Equal(3.2f, Vector3.Distance(player.position, new Vector3(2, 1, 0)), 3);
+        Assert.Equal(1, player.position.y, 3);
+        fps.rotateTouchPad.Press(new Vector2(1, 0.5f));
+        Step(50);
+        fps.rotateTouchPad.Release();
+        Assert.Equal(70, Vector3.Angle(player.forward, Vector3.forward), 1);
+        Assert.Equal(17.5f, Vector3.Angle(fps.cameraPivot.forward, player.forward), 1);
+        fps.fireButton.Press(Vector2.zero);
+        Step();
+        Assert.True(fps.GetComponent<LineRenderer>().enabled);
+        fps.fireButton.Release();
+
+        game.playerHealth = 20;
+        GameObject missile = Missile(player.position);
+        Step();
+        Assert.False(missile);
+        Assert.Equal(10, game.playerHealth);
+        Assert.True(game.hurtSound.isPlaying && game.blood.activeSelf);
+        Step(20);
+        Assert.True(game.blood.activeSelf);
+        Step(10);
+        Assert.False(game.blood.activeSelf || game.deathScreen.activeSelf);
+        Missile(player.position);
+        Step();
+        Assert.True(game.deathScreen.activeSelf);
+    }
+
+    [Fact]
+    public void PlayerTiltPlatformAndVR()
+    {
+        Arena();
+        Floor();
+        FPSController fps = Player(new Vector3(0, 1, 0));
+        Object.Destroy(fps.rotateTouchPad.gameObject);
+        Step();
+        Input.acceleration = new Vector3(-0.8f, 0.55f, -0.5f);
+        Step(50);
+        Vector3 facing = fps.transform.forward;
+        Assert.Equal(-35, System.Math.Atan2(facing.x, facing.z) * 180 / System.Math.PI, 0);
+        Assert.Equal(17.5f, Vector3.Angle(fps.cameraPivot.forward, fps.transform.forward), 1);
+
+        SmashTVGameController.isVR = true;
+        Arena(2);
+        Player(new Vector3(0, 1, 0));
+        Step();
+        Missile(new Vector3(0, 1, 0));
+        Step();
+        Assert.False(GameObject.Find("GameController"));
+
+        Arena(2);
+        Make("PlayerSpawn").transform.position = new Vector3(5, 1, 0);
+        GameObject vr = Body("Player", Vector3.zero, typeof(VRPlayerCollider));
+        Step();
+        Assert.Equal(new Vector3(5, 1, 0), vr.transform.position);
+        Box("Platform", new Vector3(5, 0.8f, 0), true).tag = "Platform";
+        Step(2);
+        Assert.Equal(1.3f, vr.transform.position.y, 5);
+        Missile(vr.transform.position);
+        Step();
+        Assert.False(GameObject.Find("GameController"));
+    }
 }
