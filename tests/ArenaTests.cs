@@ -413,4 +413,289 @@ public class ArenaTests : Scene
         Step();
         Assert.False(GameObject.Find("GameController"));
     }
+
+    // A UFO flying from above the middle, after the ten landing spots and exits that it picks from.
+    static GameObject Ufo()
+    {
+        for (int i = 1; i <= 10; i++)
+        {
+            Make("AlienSpawn" + i).transform.position = new Vector3(i, 0, 10);
+            Make("UFOSpawnPoint" + i).transform.position = new Vector3(-i, 20, 0);
+        }
+        var move = Prefab("UFO", typeof(UFOMove)).GetComponent<UFOMove>();
+        move.alienPreFab = Prefab("Alien");
+        move.beamPreFab = Prefab("Beam", typeof(tractorBeam));
+        return (GameObject)Object.Instantiate(move.gameObject, new Vector3(0, 20, 0), Quaternion.identity);
+    }
+
+    [Fact]
+    public void J05_Abduction()
+    {
+        SmashTVGameController game = Arena();
+        game.ufoCount = 1;
+        GameObject player = Make("Player", typeof(CharacterController));
+        player.tag = "Player";
+        player.transform.position = new Vector3(50, 0, 50);
+        GameObject ufo = Ufo();
+        Step(125);
+        GameObject beam = GameObject.Find("Beam(Clone)");
+        Assert.Equal(-4, beam.transform.position.y);
+        Assert.False(GameObject.Find("Alien(Clone)"));
+        Step(100);
+        Assert.False(ufo || beam);
+        Vector3 alien = GameObject.Find("Alien(Clone)").transform.position;
+        Assert.True(alien.y == 0 && alien.z == 10 && alien.x >= 1 && alien.x <= 10);
+        Assert.Equal(new[] { 0, 1, 1 }, new[] { game.ufoCount, game.alienCount, game.totalalienCount });
+
+        Box("Beam", player.transform.position, true, typeof(tractorBeam));
+        Step(2);
+        Assert.False(player.GetComponent<CharacterController>().enabled);
+        Assert.True(game.caughtInBeam);
+    }
+
+    [Fact]
+    public void UfoWaitsWhileAliensAreFull()
+    {
+        SmashTVGameController game = Arena();
+        game.totalalienCount = game.maxAliens;
+        GameObject ufo = Ufo();
+        Step(400);
+        Assert.True(ufo && GameObject.Find("Beam(Clone)"));
+        Assert.False(GameObject.Find("Alien(Clone)"));
+    }
+
+    [Fact]
+    public void J06_ArenaAlien()
+    {
+        SmashTVGameController game = Arena(2);
+        GameObject target = Box("ZombieTarget", new Vector3(0, 1, 30));
+        GameObject alien = Body("Alien", new Vector3(0, 1, 0), typeof(Animator), typeof(AudioSource), typeof(AudioSource), typeof(autoAlienWalk));
+        var walk = alien.GetComponent<autoAlienWalk>();
+        Animator animator = alien.GetComponent<Animator>();
+        Step(50);
+        Assert.Equal(0.5f, Vector3.Angle(alien.transform.forward, Vector3.forward), 2);
+        Assert.Equal(1, alien.rigidbody.velocity.magnitude, 4);
+        target.transform.position = new Vector3(0, 1, 10);
+        Step();
+        Assert.True(animator.GetBool("Rage"));
+        Step();
+        Assert.False(animator.GetBool("Rage"));
+        Assert.Equal(2, alien.rigidbody.velocity.magnitude, 4);
+        game.playerHealth = 2;
+        target.transform.position = new Vector3(0, 1, 1.5f);
+        Step();
+        Assert.Equal(1, game.playerHealth);
+        Assert.True(game.hurtSound.isPlaying && walk.noiseBite.isPlaying);
+        Step();
+        Assert.False(GameObject.Find("GameController"));
+    }
+
+    // An awake arena zombie's body: it stays where it is put, facing -z.
+    static autoWalk Zombie(Vector3 at)
+    {
+        GameObject zombie = Body("Enemy", at, typeof(Animator), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource), typeof(AudioSource), typeof(autoWalk));
+        zombie.transform.rotation = Quaternion.Euler(0, 180, 0);
+        Child(zombie, "MainMesh");
+        return zombie.GetComponent<autoWalk>();
+    }
+
+    [Fact]
+    public void J07_ArenaZombie()
+    {
+        SmashTVGameController game = Arena();
+        Body("Player", new Vector3(0, 1, 0));
+        GameObject wall = Box("Wall", new Vector3(0, 1, 5));
+        wall.tag = "Level";
+        autoWalk zombie = Zombie(new Vector3(0, 1, 10));
+        Step(2);
+        Assert.False(zombie.transform.Find("MainMesh").gameObject.activeSelf);
+        Assert.InRange(zombie.health, 5, 9);
+        Object.Destroy(wall);
+        Step(3);
+        Assert.True(zombie.transform.Find("MainMesh").gameObject.activeSelf && zombie.chaser && zombie.noise3.isPlaying);
+        Assert.Equal(1.4f, zombie.rigidbody.velocity.magnitude, 4);
+        Assert.True(zombie.rigidbody.velocity.z < 0);
+        Assert.False(game.blood.activeSelf);
+        game.playerHealth = 2;
+        zombie.transform.position = new Vector3(0, 1, 1);
+        Step();
+        Assert.True(game.blood.activeSelf && game.hurtSound.isPlaying && zombie.noiseBite.isPlaying);
+        Assert.Equal(1, game.playerHealth);
+        Step(2);
+        Assert.True(game.deathScreen.activeSelf);
+        Assert.Equal(0, game.playerHealth);
+
+        SmashTVGameController.isVR = true;
+        game = Arena(3);
+        Body("Player", new Vector3(0, 1, 0));
+        game.playerHealth = 1;
+        Zombie(new Vector3(0, 1, 1));
+        Step(2);
+        Assert.False(GameObject.Find("GameController"));
+    }
+
+    [Fact]
+    public void J08_DeadBody()
+    {
+        Arena();
+        GameObject body = Make("RagDoll", typeof(DeadBodyMove));
+        GameObject shine = Child(body, "HolyShine");
+        GameObject spine = Chain(body, "MainMesh", "python", "hips", "spine");
+        spine.transform.position = new Vector3(0, 2, 0);
+        spine.AddComponent<Rigidbody>().useGravity = false;
+        Box("Limb", Vector3.zero).transform.parent = body.transform.Find("MainMesh");
+        Step();
+        Assert.False(shine.activeSelf);
+        Step(109);
+        Assert.True(shine.activeSelf);
+        Assert.Equal(spine.transform.position, shine.transform.position);
+        Assert.Equal(0, spine.rigidbody.velocity.y);
+        Step(60);
+        Assert.True(spine.rigidbody.velocity.y > 0);
+        Assert.Equal(10, GameObject.Find("Limb").layer);
+        Step(90);
+        Assert.False(body);
+    }
+
+    // Enters the exit at a level, with the key or without, and gives the level that then loads.
+    static int Exit(int level, bool key = true, int difficulty = -1)
+    {
+        SmashTVGameController game = Arena(level);
+        Box("Exit", Vector3.zero, true, typeof(ExitScript)).GetComponent<ExitScript>().difficulty = difficulty;
+        GameObject player = Body("Player", new Vector3(0, 0, 5));
+        Step();
+        game.playerHasKey = key;
+        player.transform.position = Vector3.zero;
+        Step();
+        return GameObject.Find("GameController") ? -1 : Application.loadedLevel;
+    }
+
+    [Fact]
+    public void J09_LevelExit()
+    {
+        Assert.Equal(-1, Exit(3, key: false));
+        Assert.Equal(4, Exit(3));
+        Assert.Equal(4, PlayerPrefs.GetInt("currentLevel"));
+    }
+
+    [Fact]
+    public void ExitWrapsAndCaps()
+    {
+        Assert.Equal(0, Exit(5));
+        SmashTVGameController.isPaid = true;
+        Assert.Equal(6, Exit(5, difficulty: 2));
+        Assert.Equal(2, SmashTVGameController.difficultyLevel);
+        Assert.Equal(1, Exit(8));
+        SmashTVGameController.isDemo = true;
+        Assert.Equal(2, Exit(1));
+        Assert.Equal(0, Exit(2));
+        Assert.Equal(0, PlayerPrefs.GetInt("currentLevel"));
+    }
+
+    [Fact]
+    public void J10_RestartButtons()
+    {
+        Arena(3);
+        GameObject restart = Make("Restart", typeof(restartScript));
+        GameObject exit = Make("Exit", typeof(restartScript));
+        exit.GetComponent<restartScript>().buttonType = 1;
+        Step();
+        Tap(restart);
+        Step();
+        Assert.Equal(3, Application.loadedLevel);
+        Assert.False(restart);
+        Arena(3);
+        exit = Make("Exit", typeof(restartScript));
+        exit.GetComponent<restartScript>().buttonType = 1;
+        Step();
+        Tap(exit);
+        Step();
+        Assert.Equal(0, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void J11_Doors()
+    {
+        GameObject door = Make("Door");
+        door.transform.position = new Vector3(0, 1, 0);
+        var button = Make("Button", typeof(AudioSource), typeof(Renderer), typeof(buttonScript)).GetComponent<buttonScript>();
+        button.door = door;
+        Step();
+        button.openFromButton();
+        Assert.True(button.noise1.isPlaying);
+        Assert.Equal(Color.green, button.renderer.material.color);
+        Step(2);
+        button.renderer.material.color = Color.red;
+        button.openFromButton();
+        Assert.Equal(Color.red, button.renderer.material.color);
+        Step(10);
+        Assert.Equal(5, door.transform.position.y);
+
+        var elevator = Box("Elevator", Vector3.zero, true, typeof(ElevatorDoor)).GetComponent<ElevatorDoor>();
+        elevator.maxDistance = 10;
+        GameObject[] doors = { elevator.elevatorDoorLeft = Make("L"), elevator.elevatorDoorRight = Make("R"),
+            elevator.elevatorInternalDoorLeft = Make("IL"), elevator.elevatorInternalDoorRight = Make("IR", typeof(AudioSource)) };
+        var ding = new AudioClip { name = "ding" };
+        doors[3].audio.clip = ding;
+        GameObject player = Body("Player", new Vector3(0, 0, 5));
+        Step();
+        player.transform.position = Vector3.zero;
+        Step(20);
+        Assert.Equal(ding, GameObject.Find("One shot audio").audio.clip);
+        float[] slid = { 0.5f, -0.5f, 0.3f, -0.3f };
+        for (int i = 0; i < 4; i++) Assert.Equal(slid[i], doors[i].transform.position.x, 4);
+        player.transform.position = new Vector3(0, 0, 5);
+        Step(60);
+        Assert.False(GameObject.Find("One shot audio"));
+        player.transform.position = Vector3.zero;
+        Step(20);
+        Assert.True(GameObject.Find("One shot audio"));
+        Assert.Equal(0.5f, doors[0].transform.position.x, 4);
+    }
+
+    [Fact]
+    public void J12_Title()
+    {
+        var title = Make("titleController", typeof(titleController)).GetComponent<titleController>();
+        title.speed = 0.25f;
+        title.title = Make("Title");
+        GameObject[] lines = { title.titleline1 = Make("Line1"), title.titleline2 = Make("Line2"), title.titleline3 = Make("Line3"), title.titleline4 = Make("Line4") };
+        // Both screenshots face so that their x motion lowers z.
+        title.screen1 = Make("Screen1");
+        var shot = Make("Screenshot", typeof(screenshotmover)).GetComponent<screenshotmover>();
+        shot.speed2 = 0.2f;
+        foreach (GameObject screen in new[] { title.screen1, shot.gameObject }) screen.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Step(4);
+        Assert.Equal(new[] { 1f, 0.25f, 0, 0 }, System.Array.ConvertAll(lines, l => l.transform.position.x));
+        Step(8);
+        Assert.False(title.start || title.title.activeSelf == false);
+        Step();
+        Assert.True(title.start);
+        Assert.False(title.title.activeSelf);
+        Step(10);
+        Assert.Equal(-2.2f, shot.transform.position.z, 4);
+        Assert.Equal(-3.3f, title.screen1.transform.position.z, 4);
+        Step(22);
+        Assert.Equal(-1.4f, shot.transform.position.z, 4);
+        Assert.Equal(0, Application.loadedLevel);
+        Step();
+        Assert.Equal(1, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void J13_WeaponOnBone()
+    {
+        GameObject bone = Make("Hand");
+        bone.transform.position = new Vector3(1, 2, 3);
+        var hold = Make("Guard", typeof(HoldObject)).GetComponent<HoldObject>();
+        hold.weapon = Prefab("Rifle");
+        hold.weaponBone = bone.transform;
+        Step();
+        Transform rifle = bone.transform.Find("Rifle(Clone)");
+        Assert.Equal(new Vector3(1, 2, 3), rifle.position);
+        bone.transform.position = new Vector3(4, 0, 0);
+        bone.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Assert.Equal(new Vector3(4, 0, 0), rifle.position);
+        Assert.True(rifle.forward == Vector3.right);
+    }
 }
