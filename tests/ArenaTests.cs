@@ -34,7 +34,7 @@ public class ArenaTests : Scene
     }
 
     // A tap on a button, after a frame: the engine starts a shown button's script before a tap.
-    static void Press(MenuScript menu, int button)
+    static void Press(int button)
     {
         Step();
         Tap(buttons[button]);
@@ -48,11 +48,11 @@ public class ArenaTests : Scene
         Assert.True(banner.Loaded && banner.Shown);
         Assert.True(GameObject.Find("MainTitle"));
         Assert.False(GameObject.Find("newGame") || GameObject.Find("Settings") || GameObject.Find("Back"));
-        Press(menu, 0);
+        Press(0);
         Assert.False(menu.MainTitle.activeSelf);
         Assert.True(menu.newGame.activeSelf && menu.noise1.isPlaying);
         Assert.False(menu.continueGame.activeSelf || menu.VRmode.activeSelf || menu.settings.activeSelf);
-        Press(menu, 1);
+        Press(1);
         Assert.Equal(1, PlayerPrefs.GetInt("currentLevel"));
         Assert.False(banner.Shown);
         Assert.Equal(1, Application.loadedLevel);
@@ -62,38 +62,38 @@ public class ArenaTests : Scene
     public void MenuContinueStoreAndQuit()
     {
         MenuScript menu = Menu();
-        Press(menu, 0);
-        Press(menu, 3);
+        Press(0);
+        Press(3);
         Assert.Equal("http://play.google.com/store/apps/details?id=syrara", Application.openedURL);
         Assert.False(SmashTVGameController.isVR);
-        Press(menu, 5);
+        Press(5);
         Assert.Contains("killerabducted", Application.openedURL);
         Assert.False(Application.quitRequested);
         Input.PressKey(KeyCode.Escape);
         Step();
         Assert.True(Application.quitRequested);
-        Press(menu, 2);
+        Press(2);
         Assert.Equal(0, Application.loadedLevel);
         menu.continueGame.SetActive(true);
-        Press(menu, 2);
+        Press(2);
         Assert.Equal(1, Application.loadedLevel);
         PlayerPrefs.SetInt("currentLevel", 4);
         Host.LoadLevel(0);
         menu = Menu();
-        Press(menu, 0);
+        Press(0);
         Assert.True(menu.continueGame.activeSelf);
-        Press(menu, 2);
+        Press(2);
         Assert.Equal(4, Application.loadedLevel);
 
         Host.Reset();
         menu = Menu(paid: true);
-        Press(menu, 0);
+        Press(0);
         Assert.True(menu.VRmode.activeSelf && menu.VRmodeOff.activeSelf && menu.settings.activeSelf);
-        Press(menu, 9);
+        Press(9);
         Assert.True(SmashTVGameController.isVR && menu.VRmodeOn.activeSelf && !menu.VRmodeOff.activeSelf);
-        Press(menu, 9);
+        Press(9);
         Assert.False(SmashTVGameController.isVR || menu.VRmodeOn.activeSelf);
-        Press(menu, 4);
+        Press(4);
         Assert.True(Application.quitRequested);
     }
 
@@ -102,18 +102,18 @@ public class ArenaTests : Scene
     {
         MenuScript menu = Menu(paid: true);
         GameObject[] shown = { menu.showCrosshairYes, menu.showCrosshairNo, menu.showCrosshairLeft, menu.showCrosshairRight };
-        Press(menu, 0);
+        Press(0);
         SmashTVGameController.showCrossHair = 2;
-        Press(menu, 6);
+        Press(6);
         Assert.True(menu.back.activeSelf && menu.showCrosshair.activeSelf && shown[2].activeSelf);
         Assert.False(menu.newGame.activeSelf || menu.settings.activeSelf || shown[0].activeSelf);
         foreach (int next in new[] { 3, 0, 1, 2 })
         {
-            Press(menu, 7);
+            Press(7);
             Assert.Equal(next, SmashTVGameController.showCrossHair);
             for (int i = 0; i < 4; i++) Assert.Equal(i == next, shown[i].activeSelf);
         }
-        Press(menu, 8);
+        Press(8);
         Assert.True(menu.settings.activeSelf && menu.newGame.activeSelf && menu.VRmodeOff.activeSelf);
         Assert.False(menu.back.activeSelf || menu.showCrosshair.activeSelf || shown[2].activeSelf);
     }
