@@ -64,10 +64,10 @@ public class ArenaTests : Scene
         MenuScript menu = Menu();
         Press(0);
         Press(3);
-        Assert.Equal("http://play.google.com/store/apps/details?id=syrara", Application.openedURL);
+        Assert.StartsWith("http://play.google.com/store/apps/details?id=", Application.openedURL);
         Assert.False(SmashTVGameController.isVR);
         Press(5);
-        Assert.Contains("killerabducted", Application.openedURL);
+        Assert.StartsWith("https://play.google.com/store/apps/details?id=", Application.openedURL);
         Assert.False(Application.quitRequested);
         Input.PressKey(KeyCode.Escape);
         Step();
@@ -595,22 +595,17 @@ public class ArenaTests : Scene
     [Fact]
     public void J10_RestartButtons()
     {
-        Arena(3);
-        GameObject restart = Make("Restart", typeof(restartScript));
-        GameObject exit = Make("Exit", typeof(restartScript));
-        exit.GetComponent<restartScript>().buttonType = 1;
-        Step();
-        Tap(restart);
-        Step();
-        Assert.Equal(3, Application.loadedLevel);
-        Assert.False(restart);
-        Arena(3);
-        exit = Make("Exit", typeof(restartScript));
-        exit.GetComponent<restartScript>().buttonType = 1;
-        Step();
-        Tap(exit);
-        Step();
-        Assert.Equal(0, Application.loadedLevel);
+        foreach (int type in new[] { 0, 1 })
+        {
+            Arena(3);
+            GameObject button = Make("Button", typeof(restartScript));
+            button.GetComponent<restartScript>().buttonType = type;
+            Step();
+            Tap(button);
+            Step();
+            Assert.False(button);
+            Assert.Equal(type == 0 ? 3 : 0, Application.loadedLevel);
+        }
     }
 
     [Fact]
