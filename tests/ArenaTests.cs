@@ -323,7 +323,6 @@ public class ArenaTests : Scene
         player.AddComponent<CharacterController>();
         var fps = player.AddComponent<FPSController>();
         fps.cameraPivot = player.transform.Find("Camera");
-        Joystick Pad(string name) => Make(name, typeof(Joystick)).GetComponent<Joystick>();
         fps.moveTouchPad = Pad("MovePad");
         fps.rotateTouchPad = Pad("RotatePad");
         fps.fireButton = Pad("FireButton");

@@ -42,8 +42,6 @@ public class FishingTests : Scene
         return o.GetComponent<fishSwim>();
     }
 
-    static Joystick Pad() => Make("Pad", typeof(Joystick)).GetComponent<Joystick>();
-
     // FishingFPSController on the rod's Player, with its CharacterController, three pads and a
     // camera pivot, standing on a ground.
     static FishingFPSController Walker(fishingScript rod)
@@ -51,9 +49,9 @@ public class FishingTests : Scene
         Box("Ground", new Vector3(0, 587.5f, 0)).GetComponent<BoxCollider>().size = new Vector3(50, 1, 50);
         rod.gameObject.AddComponent<CharacterController>();
         var c = rod.gameObject.AddComponent<FishingFPSController>();
-        c.moveTouchPad = Pad();
-        c.rotateTouchPad = Pad();
-        c.castTouchPad = Pad();
+        c.moveTouchPad = Pad("MovePad");
+        c.rotateTouchPad = Pad("RotatePad");
+        c.castTouchPad = Pad("CastPad");
         c.cameraPivot = Child(rod.gameObject, "Pivot").transform;
         return c;
     }

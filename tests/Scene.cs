@@ -91,6 +91,9 @@ public abstract class Scene
         return (T)gun;
     }
 
+    // A touch pad, pressed with Press and let go with Release.
+    protected static Joystick Pad(string name) => Make(name, typeof(Joystick)).GetComponent<Joystick>();
+
     protected static void Tap(GameObject button) => button.SendMessage("OnMouseDown");
 
     // How many controls the last frame drew with this text.
