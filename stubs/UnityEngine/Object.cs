@@ -29,8 +29,6 @@ namespace UnityEngine
 
         public override int GetHashCode() => base.GetHashCode();
 
-        public override string ToString() => name;
-
         public static Object Instantiate(Object original) => Instantiate(original, null, null);
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
