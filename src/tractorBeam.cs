@@ -20,7 +20,12 @@ public class tractorBeam : MonoBehaviour {
 			// The Player-tagged object must have a CharacterController; disabling it stops the
 			// player moving while caught in the beam.
 			otherObj.gameObject.GetComponent<CharacterController>().enabled = false;
-			gameController.GetComponent<SmashTVGameController>().caughtInBeam = true;
+			// The hunter game's GameController carries a ZombieAlienHunter instead.
+			if (gameController.GetComponent<ZombieAlienHunter>()) {
+				gameController.GetComponent<ZombieAlienHunter>().caughtInBeam = true;
+			} else {
+				gameController.GetComponent<SmashTVGameController>().caughtInBeam = true;
+			}
 			
 		}
 		
