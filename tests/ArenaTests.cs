@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -132,10 +133,7 @@ public class ArenaTests : Scene
             Assert.False(GameObject.Find(hidden));
         Assert.True(GameObject.Find("FirstPersonPlayer") && game.Gun1.activeSelf);
         Assert.True(game.adMobObject.GetComponent<adMobScript>().interstitial.IsLoaded());
-        GameObject first = GameObject.Find("Zombie(Clone)");
-        first.name = "first";
-        Assert.Equal(new Vector3(1, 0, 5), first.transform.position);
-        Assert.Equal(new Vector3(-1, 0, 5), GameObject.Find("Zombie(Clone)").transform.position);
+        Assert.Equal(new[] { new Vector3(1, 0, 5), new Vector3(-1, 0, 5) }, Found("Zombie(Clone)").Select(z => z.transform.position));
         Assert.Equal(1, Drawn("TextField", "hp:10"));
         Assert.Equal(1, Drawn("Box", ""));
 
@@ -197,8 +195,6 @@ public class ArenaTests : Scene
         Assert.Equal(0, Drawn("TextField", "hp:10"));
     }
 
-    static GameObject Floor() => Box("Floor", new Vector3(0, -0.5f, 0)).Also(f => { f.layer = 8; f.GetComponent<BoxCollider>().size = new Vector3(100, 1, 100); });
-
     [Fact]
     public void J03_ArenaGun()
     {
@@ -255,7 +251,9 @@ public class ArenaTests : Scene
         cube.GetComponent<cubeScript>().health = 1;
         Assert.True(Shoot(cube));
         Assert.False(Shoot(cube));
-        GameObject wall = Shoot(Box("Wall", new Vector3(0, 1, 5)).Also(w => w.tag = "Level"));
+        GameObject wall = Box("Wall", new Vector3(0, 1, 5));
+        wall.tag = "Level";
+        Shoot(wall);
         Assert.True(wall.transform.Find("Effect(Clone)"));
         Remove(wall);
         GameObject barrel = Body("Barrel", new Vector3(0, 1, 5), typeof(explosion));

@@ -61,7 +61,7 @@ public class FishingTests : Scene
     {
         rod.newHook.transform.position = new Vector3(0, 580, 0);
         fishSwim fish = Fish(new Vector3(0, 580, 0.5f));
-        Assert.True(Until(() => rod.fishOnHook));
+        Until(() => rod.fishOnHook);
         return fish;
     }
 
@@ -74,12 +74,6 @@ public class FishingTests : Scene
     }
 
     // Steps until the condition holds, at most n frames; true when it held.
-    static bool Until(System.Func<bool> done, int n = 500)
-    {
-        for (int i = 0; i < n && !done(); i++) Step();
-        return done();
-    }
-
     static string Shown() =>
         string.Join(",", new[] { "MainCamera", "NewGame", "VRText", "FirstPersonPlayer", "PlayerVR" }.Where(n => GameObject.Find(n)));
 
@@ -145,9 +139,9 @@ public class FishingTests : Scene
         Step(6);
         Assert.True(rod.newBobber.transform.position.z > rod.lineStart.position.z + 0.5f);
         cast.Release();
-        Assert.True(Until(() => rod.newBobber.transform.position.y == 589));
+        Until(() => rod.newBobber.transform.position.y == 589);
         fishSwim fish = Fish(rod.newBobber.transform.position - new Vector3(0, 3, 0));
-        Assert.True(Until(() => rod.fishOnHook));
+        Until(() => rod.fishOnHook);
         rod.CarryOutActions();
         Assert.Equal(rod.lineStart.position, rod.newBobber.transform.position);
         Assert.Equal(rod.lineStart.position, rod.newHook.transform.position);
@@ -163,7 +157,7 @@ public class FishingTests : Scene
         Transform b = rod.newBobber.transform, h = rod.newHook.transform;
         Step();
         rod.castLine();
-        Assert.True(Until(() => b.position.y == 589));
+        Until(() => b.position.y == 589);
         Assert.True(b.rigidbody.isKinematic);
         Step(5);
         Assert.Equal(586, h.position.y);
@@ -197,7 +191,7 @@ public class FishingTests : Scene
         rod.newHook.transform.position = fish.transform.position + new Vector3(0, 0, 10);
         Step();
         Assert.Equal(Color.blue, rod.newBobber.renderer.material.color);
-        Assert.True(Until(() => rod.fishOnHook));
+        Until(() => rod.fishOnHook);
         Assert.Equal(Color.green, rod.newBobber.renderer.material.color);
         Assert.Equal(rod.newHook.transform.position, fish.transform.position);
         rod.CarryOutActions();
@@ -228,7 +222,7 @@ public class FishingTests : Scene
         fishSwim fish = Fish(a.transform.position + new Vector3(0, 0, 0.9f));
         Step(2);
         Assert.Equal(a, fish.baitToEat);
-        Assert.True(Until(() => !a));
+        Until(() => !a);
         Assert.Equal(a.transform.position, fish.transform.position);
         Step();
         Assert.False(fish.getBait);
@@ -259,7 +253,7 @@ public class FishingTests : Scene
         GameObject m = Box("Missle", new Vector3(0, 595, 0), false, typeof(Rigidbody)), d = Box("dirt", new Vector3(5, 595, 0), false, typeof(Rigidbody));
         m.tag = "Missle";
         d.tag = "dirt";
-        Assert.True(Until(() => m.rigidbody.isKinematic));
+        Until(() => m.rigidbody.isKinematic);
         Assert.Equal(new Vector3(0, 589, 0), m.transform.position);
         Assert.Equal(Vector3.zero, m.rigidbody.velocity);
         Assert.Equal(5, d.rigidbody.drag);
@@ -372,7 +366,7 @@ public class FishingTests : Scene
         GameObject second = Bait(rod, new Vector3(0.6f, 584, 0.3f));
         Step();
         Assert.Equal(first, fish.baitToEat);
-        Assert.True(Until(() => !first));
+        Until(() => !first);
         Assert.True(second);
     }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,15 +9,6 @@ public class HunterTests : Scene
     // The hunter's GameController after the objects its Awake looks up.
     static ZombieAlienHunter Hunter(params string[] more) =>
         Controller<ZombieAlienHunter>(new[] { "restartScreen", "exitScreen", "DeathScreen", "BloodScreen", "Gun" }.Concat(more).ToArray());
-
-    static GameObject Floor()
-    {
-        GameObject floor = Box("Floor", V(0, -.5f, 0));
-        floor.GetComponent<BoxCollider>().size = V(200, 1, 200);
-        floor.layer = 8;
-        floor.tag = "Level";
-        return floor;
-    }
 
     // name1..nameN, one unit apart along z from at.
     static void Spawns(string name, int n, Vector3 at)
@@ -42,22 +32,6 @@ public class HunterTests : Scene
     static GameObject Find(string name) => GameObject.Find(name);
 
     static bool Shown(GameObject o) => o.transform.Find("MainMesh").gameObject.activeSelf;
-
-    // Frames run until done.
-    static int Until(Func<bool> done, int max = 500)
-    {
-        int f = 0;
-        while (!done() && f++ < max) Host.Step(0.02f);
-        return f;
-    }
-
-    // How many active objects bear the name (each is renamed once counted).
-    static int Count(string name)
-    {
-        int n = 0;
-        for (GameObject o; o = Find(name); n++) o.name = "counted";
-        return n;
-    }
 
     // The hunter, a layer-8 floor, ZombieSpawn1..16 near x 20, and the gun at (0, .5, 0) looking
     // along +z, its Player holding a ZombieTarget box for the enemies to see.
@@ -144,7 +118,7 @@ public class HunterTests : Scene
         Assert.Equal(3, game.kills);
         Assert.Equal(2, game.zombieCount);
         Assert.InRange(Find("Zombie(Clone)").transform.position.x, 15, 25);
-        Assert.Equal(2, Count("Zombie(Clone)"));
+        Assert.Equal(2, Found("Zombie(Clone)").Count);
         gun.laserFire();
         Step();
         Assert.False(starter);
@@ -267,11 +241,11 @@ public class HunterTests : Scene
         Step();
         gun.laserFire();
         Step();
-        Assert.Equal(1, Count("Zombie(Clone)"));
+        Assert.Equal(1, Found("Zombie(Clone)").Count);
         Assert.Equal(game.maxZombies, game.zombieCount);
         gun.laserFire();
         Step();
-        Assert.Equal(0, Count("Zombie(Clone)"));
+        Assert.Equal(0, Found("Zombie(Clone)").Count);
         Assert.Equal(game.maxZombies + 1, game.zombieCount);
         Assert.Equal(2, game.kills);
     }
@@ -322,11 +296,11 @@ public class HunterTests : Scene
         var dog = d.GetComponent<ZombieDogScript>();
         dog.ballPrefab = Prefab("Ball", typeof(Rigidbody));
         dog.shootTimer = .5f;
-        Assert.InRange(Until(() => Count("Ball(Clone)") == 1), 24, 26);
-        Assert.InRange(Until(() => Count("Ball(Clone)") == 1), 99, 101);
+        Assert.InRange(Until(() => Found("Ball(Clone)").Count == 1), 24, 26);
+        Assert.InRange(Until(() => Found("Ball(Clone)").Count == 1), 99, 101);
         Box("Wall", Z(5)).tag = "Level";
         Step(150);
-        Assert.Equal(0, Count("Ball(Clone)"));
+        Assert.Equal(0, Found("Ball(Clone)").Count);
         Assert.False(Shown(d));
         Assert.True(d.transform.Find("MainMesh").animation.IsPlaying("walk_injured"));
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -52,6 +53,16 @@ public abstract class Scene
         return o;
     }
 
+    // A wide layer-8 floor tagged Level, its top at y 0.
+    protected static GameObject Floor()
+    {
+        GameObject floor = Box("Floor", new Vector3(0, -0.5f, 0));
+        floor.GetComponent<BoxCollider>().size = new Vector3(200, 1, 200);
+        floor.layer = 8;
+        floor.tag = "Level";
+        return floor;
+    }
+
     // A prefab: made inactive before its components, so it never runs.
     protected static GameObject Prefab(string name, params Type[] components)
     {
@@ -99,18 +110,28 @@ public abstract class Scene
     // How many controls the last frame drew with this text.
     protected static int Drawn(string kind, string text) => GUI.controls.Count(c => c.kind == kind && c.text == text);
 
+    // The active objects bearing the name; each is renamed once found, so that Find moves on.
+    protected static List<GameObject> Found(string name)
+    {
+        var found = new List<GameObject>();
+        for (GameObject o; o = GameObject.Find(name); found.Add(o)) o.name = "found";
+        return found;
+    }
+
+    // Runs frames until done holds and gives how many it took; fails after max frames.
+    protected static int Until(Func<bool> done, int max = 500)
+    {
+        int frames = 0;
+        for (; !done(); frames++)
+        {
+            Assert.True(frames < max, "not done after " + max + " frames");
+            Step();
+        }
+        return frames;
+    }
+
     protected static void Step(int frames = 1, float dt = 0.02f)
     {
         for (int i = 0; i < frames; i++) Host.Step(dt);
-    }
-}
-
-static class SceneExtensions
-{
-    // Changes an object where it is made, and hands it on.
-    public static T Also<T>(this T o, System.Action<T> change)
-    {
-        change(o);
-        return o;
     }
 }

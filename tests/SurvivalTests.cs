@@ -48,13 +48,6 @@ public class SurvivalTests : Scene
     }
 
     // Active objects with this name not seen before (each seen one is renamed).
-    static List<GameObject> New(string name)
-    {
-        var found = new List<GameObject>();
-        for (GameObject o; (o = GameObject.Find(name)) != null; found.Add(o)) o.name = "seen";
-        return found;
-    }
-
     static NavMeshAgent Nav(GameObject o) => o.GetComponent<NavMeshAgent>();
 
     [Fact]
@@ -65,9 +58,9 @@ public class SurvivalTests : Scene
         Step(4, 0.25f);
         for (int i = 0; i < 6; i++)
         {
-            Assert.Empty(New("Enemy(Clone)"));
+            Assert.Empty(Found("Enemy(Clone)"));
             Step(1, 0.25f);
-            at.Add(Assert.Single(New("Enemy(Clone)")).transform.position);
+            at.Add(Assert.Single(Found("Enemy(Clone)")).transform.position);
             Step(3, 0.25f);
         }
         Assert.Equal(waves.spawnPoints.Select(t => t.position).ToHashSet(), at.ToHashSet());
@@ -93,13 +86,13 @@ public class SurvivalTests : Scene
     {
         Waves();
         Step(8, 0.25f);
-        GameObject chaser = New("Enemy(Clone)")[0];
+        GameObject chaser = Found("Enemy(Clone)")[0];
         Assert.True(chaser.transform.position.z < 20);
         player.currentHealth = 0;
         Step();
         Vector3 stopped = chaser.transform.position;
         Step(20, 0.25f);
-        Assert.Empty(New("Enemy(Clone)"));
+        Assert.Empty(Found("Enemy(Clone)"));
         Assert.False(Nav(chaser).enabled);
         Assert.Equal(stopped, chaser.transform.position);
     }
@@ -215,7 +208,7 @@ public class SurvivalTests : Scene
         gallery.score = 4;
         Step();
         var grid = from x in Enumerable.Range(0, 5) from z in Enumerable.Range(0, 5) select new Vector3(10 * z, 10, 10 * x);
-        Assert.Equal(grid, New("Target(Clone)").Select(t => t.transform.position));
+        Assert.Equal(grid, Found("Target(Clone)").Select(t => t.transform.position));
         Assert.Equal("Score: 4", gallery.scoretext.text);
         Assert.Equal(2, Drawn("Box", ""));
         Assert.Equal(new[] { (210f, 240f, 10f), (610f, 240f, 10f) }, GUI.controls.Select(c => (c.rect.x, c.rect.y, c.rect.width)));
