@@ -241,11 +241,11 @@ public class HunterTests : Scene
         Step();
         gun.laserFire();
         Step();
-        Assert.Equal(1, Found("Zombie(Clone)").Count);
+        Assert.Single(Found("Zombie(Clone)"));
         Assert.Equal(game.maxZombies, game.zombieCount);
         gun.laserFire();
         Step();
-        Assert.Equal(0, Found("Zombie(Clone)").Count);
+        Assert.Empty(Found("Zombie(Clone)"));
         Assert.Equal(game.maxZombies + 1, game.zombieCount);
         Assert.Equal(2, game.kills);
     }
@@ -300,7 +300,7 @@ public class HunterTests : Scene
         Assert.InRange(Until(() => Found("Ball(Clone)").Count == 1), 99, 101);
         Box("Wall", Z(5)).tag = "Level";
         Step(150);
-        Assert.Equal(0, Found("Ball(Clone)").Count);
+        Assert.Empty(Found("Ball(Clone)"));
         Assert.False(Shown(d));
         Assert.True(d.transform.Find("MainMesh").animation.IsPlaying("walk_injured"));
     }
