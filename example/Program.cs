@@ -112,7 +112,7 @@ static class Program
         int frames = 0;
         for (; frames < 100 && game.kills == 0; frames++) Host.Step(0.02f);
         Host.Step(0.02f);
-        Console.WriteLine($"arena: level {game.level}, the zombie fell on frame {frames + 1} of holding the fire pad");
+        Console.WriteLine($"arena: level {game.level}, the zombie fell on frame {frames} of holding the fire pad");
         foreach (GUI.Control c in GUI.controls)
             Console.WriteLine($"  GUI {c.kind} at ({c.rect.x}, {c.rect.y}) \"{c.text}\"");
         Console.WriteLine($"kills {game.kills}, zombieCount {game.zombieCount}, zombies left {GameObject.Find("Zombie(Clone)") != null}, " +
