@@ -76,7 +76,7 @@ namespace UnityEngine
             {
                 if (t == typeof(MonoBehaviour)) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (f.IsPublic || engineType || t == typeof(Behaviour))
+                    if (f.IsPublic || engineType)
                         f.SetValue(to, CopyValue(f.GetValue(from), map));
             }
         }
