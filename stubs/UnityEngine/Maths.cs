@@ -11,6 +11,9 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float time => (float)now;
 
+        // Whether a moment has come, allowing for float frame lengths that add up a little short.
+        internal static bool Reached(double at) => at <= now + 1e-6;
+
         internal static void Advance(float dt)
         {
             deltaTime = dt;
