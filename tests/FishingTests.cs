@@ -85,8 +85,9 @@ public class FishingTests : Scene
             var main = Make("GameController", typeof(fishingGameMainScript)).GetComponent<fishingGameMainScript>();
             main.newGameText = Make("NewGame");
             main.vrText = Make("VRText");
-            foreach (string s in new[] { "MainCamera", "FirstPersonPlayer", "PlayerVR" }) Make(s);
-            Rod();
+            Make("MainCamera");
+            foreach (string s in new[] { "FirstPersonPlayer", "PlayerVR" }) Rod().transform.parent = Make(s).transform;
+            Fish(new Vector3(0, 560, 0));
             for (int i = 0; i < 5; i++) Make("Button" + i, typeof(fishingStartMenuScript)).GetComponent<fishingStartMenuScript>().typeOfButton = i;
         };
         Host.LoadLevel(0);
@@ -197,6 +198,7 @@ public class FishingTests : Scene
         rod.CarryOutActions();
         Step();
         Assert.True(Vector3.Distance(rod.fishDropZone.position, fish.transform.position) < 0.02f);
+        Assert.Equal(Vector3.zero, fish.rigidbody.velocity);
         Assert.Equal("Untagged", fish.tag);
         Assert.False(fish.GetComponent<BoxCollider>().isTrigger);
         Assert.Null(fish.gameObject.GetComponent<fishSwim>());

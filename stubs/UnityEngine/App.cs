@@ -104,8 +104,10 @@ namespace UnityEngine
     {
         public static void Log(object message) => Console.WriteLine(message);
 
-        // There is nothing to draw on.
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        // The lines drawn in the last frame.
+        public static readonly List<(Vector3 start, Vector3 end)> lines = new List<(Vector3, Vector3)>();
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) => lines.Add((start, end));
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

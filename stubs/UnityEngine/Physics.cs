@@ -60,8 +60,10 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         internal Vector3 force;
+        bool kinematic;
         public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
+        // A body made kinematic has no velocity of its own.
+        public bool isKinematic { get => kinematic; set { kinematic = value; if (value) velocity = Vector3.zero; } }
         public bool useGravity { get; set; } = true;
         public float drag { get; set; }
         public float mass { get; set; } = 1f;
