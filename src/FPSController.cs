@@ -116,7 +116,7 @@ public class FPSController : MonoBehaviour
                 fireTouch = true;
                 canJump = false;
             }
-            else if (!rotateTouchPad.IsFingerDown() && rotateTouchPad.tapCount >= 2 || (fireButton.IsFingerDown() || fireButton2.IsFingerDown()))
+            else if (rotateTouchPad && !rotateTouchPad.IsFingerDown() && rotateTouchPad.tapCount >= 2 || (fireButton.IsFingerDown() || fireButton2.IsFingerDown()))
             {
                 fireTouch = true;
                 canJump = false;

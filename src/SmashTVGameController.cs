@@ -213,7 +213,10 @@ public class SmashTVGameController : MonoBehaviour {
 				setUFO = Random.Range(1, ufoTimer + 2);
 				}
 			}
-			//check to see if the level is completed
+			//check to see if the level is completed; that gives the player the exit's key
+			if(kills >= levelKills){
+				playerHasKey = true;
+			}
 			if(level == 0 && kills >= levelKills){
 				Application.LoadLevel(0);
 			}

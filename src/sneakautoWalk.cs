@@ -196,7 +196,8 @@ public class sneakautoWalk : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Because this method exists, the Animator does not apply root motion itself.
+	/// Because this method exists, the Animator does not apply root motion itself; the rigidbody's
+	/// velocity follows the facing at the animator's Speed instead.
 	/// </summary>
 	void OnAnimatorMove ()
 	{
@@ -204,7 +205,7 @@ public class sneakautoWalk : MonoBehaviour {
 
 		if (animator && chaser)
 		{
-
+		rigidbody.velocity = transform.forward * animator.GetFloat("Speed");
 		}
 	}
 	

@@ -382,7 +382,7 @@ public class ArenaTests : Scene
         Arena();
         Floor();
         FPSController fps = Player(new Vector3(0, 1, 0));
-        Object.Destroy(fps.rotateTouchPad.gameObject);
+        fps.rotateTouchPad = null;
         Step();
         Input.acceleration = new Vector3(-0.8f, 0.55f, -0.5f);
         Step(50);
@@ -570,8 +570,17 @@ public class ArenaTests : Scene
     [Fact]
     public void J09_LevelExit()
     {
-        Assert.Equal(-1, Exit(3, key: false));
-        Assert.Equal(4, Exit(3));
+        SmashTVGameController game = Arena(3);
+        Box("Exit", Vector3.zero, true, typeof(ExitScript));
+        GameObject player = Body("Player", Vector3.zero);
+        Step(2);
+        Assert.True(GameObject.Find("GameController"));
+        player.transform.position = new Vector3(0, 0, 5);
+        game.kills = game.levelKills;
+        Step();
+        player.transform.position = Vector3.zero;
+        Step();
+        Assert.Equal(4, Application.loadedLevel);
         Assert.Equal(4, PlayerPrefs.GetInt("currentLevel"));
     }
 
@@ -672,6 +681,16 @@ public class ArenaTests : Scene
         Assert.Equal(0, Application.loadedLevel);
         Step();
         Assert.Equal(1, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void J14_Walls()
+    {
+        Box("Wall", Vector3.zero, true, typeof(WallCollider));
+        GameObject missile = Missile(new Vector3(0, 0, 0.5f)), crate = Body("Crate", new Vector3(0, 0, -0.5f));
+        Step();
+        Assert.False(missile);
+        Assert.True(crate);
     }
 
     [Fact]

@@ -120,6 +120,8 @@ public class SneakTests : Scene
         var g = Round();
         GameObject p = Player(new Vector3(0, 0, 5));
         var z = Zombie(Vector3.zero);
+        z.rigidbody.isKinematic = z.rigidbody.useGravity = false;
+        z.GetComponent<BoxCollider>().size = Vector3.one / 2;
         int loaded = -1;
         Host.sceneLoader = n => loaded = n;
         Step();
@@ -128,9 +130,8 @@ public class SneakTests : Scene
         Assert.True(z.chaser && anim.GetBool("Rage") && z.noise3.isPlaying);
         Step();
         Assert.Equal(z.chaseSpeed, anim.GetFloat("Speed"));
-        p.transform.position = new Vector3(0, 0, 0.9f);
-        Step();
-        Assert.Equal(9, g.playerHealth);
+        Until(() => g.playerHealth < 10);
+        Assert.True(z.transform.position.z > 3.9f);
         Assert.True(g.blood.activeSelf && z.noiseBite.isPlaying && g.hurtSound.isPlaying);
         Step(8);
         Assert.Equal(-1, loaded);
