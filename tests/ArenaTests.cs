@@ -554,14 +554,14 @@ public class ArenaTests : Scene
         Assert.False(body);
     }
 
-    // Enters the exit at a level, with the key or without, and gives the level that then loads.
-    static int Exit(int level, bool key = true, int difficulty = -1)
+    // Enters the exit at a level with the key, and gives the level that then loads.
+    static int Exit(int level, int difficulty = -1)
     {
         SmashTVGameController game = Arena(level);
         Box("Exit", Vector3.zero, true, typeof(ExitScript)).GetComponent<ExitScript>().difficulty = difficulty;
         GameObject player = Body("Player", new Vector3(0, 0, 5));
         Step();
-        game.playerHasKey = key;
+        game.playerHasKey = true;
         player.transform.position = Vector3.zero;
         Step();
         return GameObject.Find("GameController") ? -1 : Application.loadedLevel;

@@ -221,7 +221,7 @@ public class SurvivalTests : Scene
         foreach (string n in new[] { "Node1", "Node2", "Node3" }) Child(path.gameObject, n);
         Step(2);
         Assert.Equal(new[] { "Node1", "Node2", "Node3" }, path.nodes.Select(t => t.name));
-        path.nodes[2].transform.position = new Vector3(3, 0, 0);
+        path.nodes[2].position = new Vector3(3, 0, 0);
         Step();
         Assert.Equal((new Vector3(3, 1, 0), Vector3.up), Debug.lines[2]);
         Assert.Equal(3, Debug.lines.Count);
