@@ -74,18 +74,20 @@ public class FPSController : MonoBehaviour
                 ls.MuzzleFlash.SetActive(false);
             }
         
-            Vector3 directionVector = thisTransform.TransformDirection(new Vector3(moveTouchPad.position.x, 0, moveTouchPad.position.y));
+            // With no move pad assigned the player stands still.
+            Vector2 movePad = moveTouchPad ? moveTouchPad.position : Vector2.zero;
+            Vector3 directionVector = thisTransform.TransformDirection(new Vector3(movePad.x, 0, movePad.y));
             // Flattening and normalizing leave only direction. The pad then sets speed by its
             // larger axis, so pad (0.3, 0.8) moves forward at 4 × 0.8 = 3.2.
             directionVector.y = 0;
             directionVector.Normalize();
 
-            Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+            Vector2 absJoyPos = new Vector2(Mathf.Abs(movePad.x), Mathf.Abs(movePad.y));
 
             // Ties between the axes use sidestepSpeed.
             if (absJoyPos.y > absJoyPos.x)
             {
-                if (moveTouchPad.position.y > 0)
+                if (movePad.y > 0)
                     directionVector *= forwardSpeed * absJoyPos.y;
                 else
                     directionVector *= backwardSpeed * absJoyPos.y;

@@ -58,15 +58,17 @@ public class FishingFPSController : MonoBehaviour
     void Update()
     {
         // Speed follows the larger pad axis, so pad (0.3, 0.8) moves forward at 4 × 0.8 = 3.2.
-        Vector3 directionVector = thisTransform.TransformDirection(new Vector3(moveTouchPad.position.x, 0, moveTouchPad.position.y));
+        // With no move pad assigned the player stands still.
+        Vector2 movePad = moveTouchPad ? moveTouchPad.position : Vector2.zero;
+        Vector3 directionVector = thisTransform.TransformDirection(new Vector3(movePad.x, 0, movePad.y));
         directionVector.y = 0;
         directionVector.Normalize();
 
-        Vector2 absJoyPos = new Vector2(Mathf.Abs(moveTouchPad.position.x), Mathf.Abs(moveTouchPad.position.y));
+        Vector2 absJoyPos = new Vector2(Mathf.Abs(movePad.x), Mathf.Abs(movePad.y));
 
         if (absJoyPos.y > absJoyPos.x)
         {
-            if (moveTouchPad.position.y > 0)
+            if (movePad.y > 0)
                 directionVector *= forwardSpeed * absJoyPos.y;
             else
                 directionVector *= backwardSpeed * absJoyPos.y;
@@ -94,7 +96,7 @@ public class FishingFPSController : MonoBehaviour
             fireTouch = true;
             canJump = false;
         }
-        else if (!rotateTouchPad.IsFingerDown() && rotateTouchPad.tapCount >= 2)
+        else if (rotateTouchPad && !rotateTouchPad.IsFingerDown() && rotateTouchPad.tapCount >= 2)
         {
             fireTouch = true;
             canJump = false;

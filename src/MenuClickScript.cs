@@ -32,7 +32,8 @@ public class MenuClickScript : MonoBehaviour {
 			menuscript.GetComponent<MenuScript>().continueGame.SetActive(true);}
 			if(SmashTVGameController.isPaid){
 			menuscript.GetComponent<MenuScript>().VRmode.SetActive(true);
-			menuscript.GetComponent<MenuScript>().VRmodeOff.SetActive(true);
+			menuscript.GetComponent<MenuScript>().VRmodeOn.SetActive(SmashTVGameController.isVR);
+			menuscript.GetComponent<MenuScript>().VRmodeOff.SetActive(!SmashTVGameController.isVR);
 			menuscript.GetComponent<MenuScript>().settings.SetActive(true);
 			}
 				menuscript.GetComponent<MenuScript>().noise1.Play();

@@ -137,9 +137,8 @@ public class ZAHautoAlienWalk : MonoBehaviour
 	
     bool LineOfSight(Transform target)
     {
-		// True whenever anything at all is hit, including walls, so this is not a true line of
-		// sight test.
-		if(Physics.Linecast(transform.position, target.position, out hit)) {
+		// Something must be hit, and objects tagged Level block sight.
+		if(Physics.Linecast(transform.position, target.position, out hit) && hit.collider.gameObject.tag!="Level") {
 			
 			return true;
 		}

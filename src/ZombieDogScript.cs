@@ -67,8 +67,8 @@ public class ZombieDogScript : MonoBehaviour
                         shootTimer=2.0f;
                         fireProjectileStraight();
                     }
-                    // Returning skips the wander movement, so the velocity from the last wander
-                    // frame stays on the rigidbody.
+                    // The dog stands still while barking; returning skips the wander movement.
+                    rigidbody.velocity=Vector3.zero;
                     return;
                 }
 

@@ -131,8 +131,8 @@ public class autoAlienWalk : MonoBehaviour
 	
     bool LineOfSight(Transform target)
     {
-		// Any hit returns true, so walls also count as being seen.
-		if(Physics.Linecast(transform.position, target.position, out hit)) {
+		// Something must be hit, and objects tagged Level block sight.
+		if(Physics.Linecast(transform.position, target.position, out hit) && hit.collider.gameObject.tag!="Level") {
 			
 			return true;
 		}

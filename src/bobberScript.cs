@@ -37,9 +37,9 @@ public class bobberScript : MonoBehaviour {
 		if(GameObject.Find("Player").GetComponent<fishingScript>().newBobber.transform.position.y == 589 && hookMover) {
 			GetComponent<Rigidbody>().isKinematic = true;
 			float step = 10.0f * Time.deltaTime;
-			// MoveTowards lands exactly on the target once within one step, so the x and z
-			// equality below can become true.
-			transform.position = Vector3.MoveTowards(transform.position, GameObject.Find("Player").GetComponent<fishingScript>().newBobber.transform.position, step);
+			// The hook heads for the point 3 below the bobber, where it hangs. MoveTowards lands
+			// exactly on it once within one step, so the x and z equality below can become true.
+			transform.position = Vector3.MoveTowards(transform.position, GameObject.Find("Player").GetComponent<fishingScript>().newBobber.transform.position + Vector3.down*3.0f, step);
 			if(!GameObject.Find("Player").GetComponent<fishingScript>().fishOnHook) {
 				if(transform.position.y < 586 || transform.position.y > 586) {
 					transform.position = new Vector3(transform.position.x, 586, transform.position.z);

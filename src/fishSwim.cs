@@ -78,9 +78,9 @@ public class fishSwim : MonoBehaviour {
 				}
 			}
 			
-			// Coming within 0.1 units of the hook is a bite, whether the fish was chasing it or
+			// Coming within 0.1 units of a free hook is a bite, whether the fish was chasing it or
 			// just passing.
-			if (catchFish<0.1f) {
+			if (catchFish<0.1f && !GameObject.Find("Player").GetComponent<fishingScript>().fishOnHook) {
 				caught = true;
 				
 				GameObject.Find("Player").GetComponent<fishingScript>().newBobber.renderer.material.color = Color.green;

@@ -356,6 +356,11 @@ public class ArenaTests : Scene
         fps.rotateTouchPad.Release();
         Assert.Equal(70, Vector3.Angle(player.forward, Vector3.forward), 1);
         Assert.Equal(17.5f, Vector3.Angle(fps.cameraPivot.forward, player.forward), 1);
+        fps.moveTouchPad = null;
+        fps.rotateTouchPad.Press(Vector2.right);
+        Step(50);
+        fps.rotateTouchPad.Release();
+        Assert.Equal(140, Vector3.Angle(player.forward, Vector3.forward), 1);
         fps.fireButton.Press(Vector2.zero);
         Step();
         Assert.True(fps.GetComponent<LineRenderer>().enabled);

@@ -135,7 +135,12 @@ public class FishingTests : Scene
         Step();
         Assert.Equal(Mathf.Sin(1.4f * Mathf.Deg2Rad), p.transform.forward.x, 4);
         Assert.Equal(Mathf.Sin(0.7f * Mathf.Deg2Rad), c.cameraPivot.forward.y, 4);
+        c.moveTouchPad = null;
+        Step();
+        Assert.Equal(Mathf.Sin(2.8f * Mathf.Deg2Rad), p.transform.forward.x, 4);
         turn.Release();
+        c.rotateTouchPad = null;
+        c.moveTouchPad = move;
         cast.Press(Vector2.zero);
         Step(6);
         Assert.True(rod.newBobber.transform.position.z > rod.lineStart.position.z + 0.5f);
