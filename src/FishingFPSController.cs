@@ -44,7 +44,7 @@ public class FishingFPSController : MonoBehaviour
         thisTransform = GetComponent<Transform>();
         character = GetComponent<CharacterController>();
         GameObject spawn = GameObject.Find("PlayerSpawn");
-        if ((Object)spawn)
+        if (spawn)
         {
             thisTransform.position = spawn.transform.position;
         }

@@ -37,7 +37,7 @@ public class ZAHUFOMove : MonoBehaviour
 		
 		// Exact position equality is reachable because MoveTowards lands exactly on the target
 		// once the remaining distance is under one step.
-		if(target.transform.position != transform.transform.position && !beam && aliencounter ==0) {
+		if(target.transform.position != transform.position && !beam && aliencounter ==0) {
 		    Vector3 relativePos = Distance();
 		
 		    Quaternion tilt = Quaternion.Euler(90f, 0f, 0f);
@@ -85,7 +85,7 @@ public class ZAHUFOMove : MonoBehaviour
 	
 	private Vector3 Distance()
 	{
-	    return target.transform.position - transform.transform.position;
+	    return target.transform.position - transform.position;
 		
 	}
 

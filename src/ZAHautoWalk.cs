@@ -193,7 +193,7 @@ public class ZAHautoWalk : MonoBehaviour
 	Vector3 newTargetPosition = new Vector3(transform.position.x,transform.position.y+1.0f, transform.position.z);
 	if(Physics.Linecast(newTargetPosition, target.position, out hit)) {
 	// Objects tagged Level block sight; hitting nothing also counts as not seen.
-	if(((GameObject )hit.collider.gameObject).tag!="Level") {	
+	if(hit.collider.gameObject.tag!="Level") {	
 		return true;
 		}
 	}

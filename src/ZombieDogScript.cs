@@ -58,7 +58,7 @@ public class ZombieDogScript : MonoBehaviour
                  if(Distance < lookAtDistance) {
                    
                       lookAt();
-                     ((GameObject)transform.Find("MainMesh").gameObject).animation.Play("bark");
+                     transform.Find("MainMesh").gameObject.animation.Play("bark");
                     chaser=true;
                     shootTimer-=Time.deltaTime;
                     if(shootTimer<0.0f) {
@@ -81,10 +81,10 @@ public class ZombieDogScript : MonoBehaviour
                 // Speed 0 plays eat in place; any other speed walks.
                 if(speed!=0) {
                 
-                ((GameObject)transform.Find("MainMesh").gameObject).animation.Play("walk_injured");
+                transform.Find("MainMesh").gameObject.animation.Play("walk_injured");
                 } else {
                     
-                    ((GameObject)transform.Find("MainMesh").gameObject).animation.Play("eat");
+                    transform.Find("MainMesh").gameObject.animation.Play("eat");
                 }
                 
                 Vector3 velocity = transform.forward;
@@ -105,7 +105,7 @@ public class ZombieDogScript : MonoBehaviour
         // Unlike the zombie, this starts at the pivot height with no lift.
         Vector3 newTargetPosition = new Vector3(transform.position.x,transform.position.y, transform.position.z);
         if(Physics.Linecast(newTargetPosition, target.position, out hit)) {
-    if(((GameObject )hit.collider.gameObject).tag!="Level") {    
+    if(hit.collider.gameObject.tag!="Level") {    
         return true;
         }
     }
