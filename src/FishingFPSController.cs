@@ -77,7 +77,6 @@ public class FishingFPSController : MonoBehaviour
             directionVector *= sidestepSpeed * absJoyPos.x;
 
 
-        bool fireTouch = false;
 
         // For Mobile devices which have only ONE Touchpad
         Joystick tempTouchPad;
@@ -93,12 +92,10 @@ public class FishingFPSController : MonoBehaviour
 
         if (canJump && tempTouchPad.tapCount >= 2)
         {
-            fireTouch = true;
             canJump = false;
         }
         else if (rotateTouchPad && !rotateTouchPad.IsFingerDown() && rotateTouchPad.tapCount >= 2)
         {
-            fireTouch = true;
             canJump = false;
         }
 		

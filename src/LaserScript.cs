@@ -223,7 +223,6 @@ public class LaserScript : MonoBehaviour {
 					hit.transform.gameObject.GetComponent<autoWalk>().health -= gameController.GetComponent<SmashTVGameController>().bulletStrength;
 					GameObject cloneBlood = Instantiate (explosionPreFab,hit.point, spawnPoint.transform.rotation) as GameObject;
 					Destroy(cloneBlood, 0.5f);
-					Vector3 test = new Vector3(hit.point.x,hit.point.y + 0.5f,hit.point.z);
 					// Splatters blood on nearby surfaces around the hips on every hit.
 					GetDistanceToGround(hit.transform.Find("MainMesh").transform.Find("python").transform.Find("hips").transform.position);
 					//kill
@@ -259,7 +258,6 @@ public class LaserScript : MonoBehaviour {
 					hit.transform.gameObject.GetComponent<ZombieDogScript>().health -= gameController.GetComponent<SmashTVGameController>().bulletStrength;
 					GameObject cloneBlood = Instantiate (explosionPreFab,hit.point, spawnPoint.transform.rotation) as GameObject;
 					Destroy(cloneBlood, 0.5f);
-					Vector3 test = new Vector3(hit.point.x,hit.point.y + 0.5f,hit.point.z);
 					GetDistanceToGround(hit.point);
 					//kill
 				if(hit.transform.gameObject.GetComponent<ZombieDogScript>().health <= 0){

@@ -144,7 +144,7 @@ public class SmashTVGameController : MonoBehaviour {
 		started = true;
 		for (int i = 1; i <= ZombieNumber; i++){
 			zombieSpawnPoint = GameObject.Find("ZombieSpawn"+ i );			
-			GameObject myBol3 = Instantiate(femaleAlienPreFab, zombieSpawnPoint.transform.position, Quaternion.identity) as GameObject;
+			Instantiate(femaleAlienPreFab, zombieSpawnPoint.transform.position, Quaternion.identity);
 		}
 	}
 	
@@ -208,7 +208,7 @@ public class SmashTVGameController : MonoBehaviour {
 				// Random.Range with ints excludes the upper bound, so this picks UFOSpawnPoint1 to
 				// UFOSpawnPoint10.
 				UFOposition = GameObject.Find("UFOSpawnPoint"+ Random.Range(1, 11) );
-				GameObject myBola = Instantiate(UFOPreFab, UFOposition.transform.position, Quaternion.Euler(270, 0, 0)) as GameObject;
+				Instantiate(UFOPreFab, UFOposition.transform.position, Quaternion.Euler(270, 0, 0));
 				ufoCount++;
 				setUFO = Random.Range(1, ufoTimer + 2);
 				}

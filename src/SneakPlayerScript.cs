@@ -106,7 +106,6 @@ public class SneakPlayerScript : MonoBehaviour
 	{
 			
 		line.enabled = true;
-		float distance = 0.001f;
 		// The hit test follows the camera's gaze, but the line is drawn from the muzzle spawnPoint
 		// to the hit point.
 		Ray ray = new Ray(inputCamera.transform.position, inputCamera.transform.forward);
@@ -118,8 +117,6 @@ public class SneakPlayerScript : MonoBehaviour
 		if  (Physics.Raycast(ray, out hit, size))
 		{
 			line.SetPosition(1, hit.point);
-			Vector3 hitT  = hit.point;
-			hitT.y = hit.transform.gameObject.transform.position.y-1;
 			
 			// Tags are read from the hit Rigidbody's object. A collider with no Rigidbody only
 			// ends the line.

@@ -31,8 +31,6 @@ public class UFOMove : MonoBehaviour {
 		// Exact position equality works because MoveTowards lands exactly on the target once the
 		// remaining distance is less than one step.
 		if(target.transform.position !=  transform.position && beam == false && aliencounter == 0){
-		Vector3 targetPos = Distance();
-	 	Quaternion rotation = Quaternion.Euler(90, 0, 0);
 		transform.Rotate(0,0,2);
 		transform.position = Vector3.MoveTowards(transform.position, target.transform.position, rocketSpeed * Time.deltaTime);
 
@@ -59,7 +57,7 @@ public class UFOMove : MonoBehaviour {
 				beam = false;
 				transform.Rotate(0,0,2);
 				Vector3 aliencloneh = new Vector3(transform.position.x, 0, transform.position.z);
-				GameObject myBol3 = Instantiate (alienPreFab, aliencloneh, Quaternion.identity) as GameObject;
+				Instantiate (alienPreFab, aliencloneh, Quaternion.identity);
 				gameController.GetComponent<SmashTVGameController>().alienCount++;
 				gameController.GetComponent<SmashTVGameController>().totalalienCount++;
 			}

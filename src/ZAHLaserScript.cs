@@ -183,7 +183,6 @@ public class ZAHLaserScript : MonoBehaviour {
 			hit.transform.gameObject.GetComponent<ZAHautoWalk>().lookAngle = 360;
 			GameObject myBol3 = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
 			Destroy(myBol3, 0.5f);
-			Vector3 test = new Vector3(hit.point.x, hit.point.y + 0.5f, hit.point.z	);
 			//is the bullet hits the zombie then create a blood decal on the floor below it
 			GetDistanceToGround(hit.transform.Find("MainMesh").transform.Find("Bip01").transform.Find("Bip01 Pelvis").transform.position);
 			//if the bullet hits the zombie and has no more health then kill the zombie
@@ -212,7 +211,7 @@ public class ZAHLaserScript : MonoBehaviour {
 				// A replacement zombie appears at a random point within 5 units on x and z of a
 				// random ZombieSpawn1 to ZombieSpawn16.
 				Vector3 position = new Vector3(Random.Range((zsp.transform.position.x-5), (zsp.transform.position.x + 5)), zsp.transform.position.y, Random.Range((zsp.transform.position.z - 5), (zsp.transform.position.z + 5)));
-				GameObject newZombie = Instantiate(gameController.GetComponent<ZombieAlienHunter>().femaleAlienPreFab, position , Quaternion.identity) as GameObject;
+				Instantiate(gameController.GetComponent<ZombieAlienHunter>().femaleAlienPreFab, position , Quaternion.identity);
 				}
 			}
 		 	}
@@ -222,7 +221,6 @@ public class ZAHLaserScript : MonoBehaviour {
 			hit.transform.gameObject.GetComponent<ZombieDogScript>().health -= gameController.GetComponent<ZombieAlienHunter>().bulletStrength;
 			GameObject myBol3 = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
 			Destroy(myBol3, 0.5f);
-			Vector3 test = new Vector3(hit.point.x, hit.point.y + 0.5f, hit.point.z	);
 			//is the bullet hits the zombie then create a blood decal on the floor below it
 			GetDistanceToGround(hit.point);
 			if(hit.transform.gameObject.GetComponent<ZombieDogScript>().health <= 0)
@@ -281,10 +279,9 @@ public class ZAHLaserScript : MonoBehaviour {
     	float off = 2.0f / numDirections;
     	while(y < 30){
     		y++;
-    		int k = 0;
     		// k runs from 1 to numDirections-1, so index 0 is never used and each ray's direction
     		// is fixed for its k.
-    		k = Random.Range (1, numDirections);
+    		int k = Random.Range (1, numDirections);
 		// The height runs from -1 to 1: with numDirections 10, off is 0.2 and k 1 gives y2 -0.7.
 		float y2 = (k * off) - 1 + (off / 2);
 		float r = Mathf.Sqrt(1 - y2 * y2);

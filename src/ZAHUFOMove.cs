@@ -38,9 +38,7 @@ public class ZAHUFOMove : MonoBehaviour
 		// Exact position equality is reachable because MoveTowards lands exactly on the target
 		// once the remaining distance is under one step.
 		if(target.transform.position != transform.position && !beam && aliencounter ==0) {
-		    Vector3 relativePos = Distance();
 		
-		    Quaternion tilt = Quaternion.Euler(90f, 0f, 0f);
 		
 		    transform.Rotate(0,0,2);
 			transform.position = Vector3.MoveTowards(transform.position, target.transform.position, rocketSpeed * Time.deltaTime);
@@ -65,7 +63,7 @@ public class ZAHUFOMove : MonoBehaviour
 				transform.Rotate(0,0,2);
 			
 				Vector3 positionToSpawnAt = new Vector3(transform.position.x, 0, transform.position.z);
-				GameObject cloneAlien=Instantiate(alienPreFab, positionToSpawnAt, Quaternion.identity) as GameObject;
+				Instantiate(alienPreFab, positionToSpawnAt, Quaternion.identity);
 				gameController.GetComponent<ZombieAlienHunter>().alienCount=gameController.GetComponent<ZombieAlienHunter>().alienCount+1;
 				gameController.GetComponent<ZombieAlienHunter>().totalalienCount=gameController.GetComponent<ZombieAlienHunter>().totalalienCount+1;
 				

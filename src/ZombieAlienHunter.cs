@@ -161,7 +161,7 @@ public class ZombieAlienHunter : MonoBehaviour
 		
 		// One alien is spawned at one of ZombieSpawn1 to ZombieSpawn16 because the upper bound is
 		// exclusive.
-		GameObject cloneAlien=Instantiate(femaleAlienPreFab, zombieSpawnPoint.transform.position, Quaternion.identity) as GameObject;
+		Instantiate(femaleAlienPreFab, zombieSpawnPoint.transform.position, Quaternion.identity);
 		zombieCount++;
 
 	}
@@ -212,11 +212,10 @@ public class ZombieAlienHunter : MonoBehaviour
 
 			UFOposition=GameObject.Find("UFOSpawnPoint" + Random.Range(1,11));
 			
-			GameObject cloneUFO;
 			
 			Quaternion rotation = Quaternion.Euler(270.0f, 0.0f, 0.0f);
 			
-			cloneUFO=Instantiate(UFOPreFab, UFOposition.transform.position, rotation) as GameObject;
+			Instantiate(UFOPreFab, UFOposition.transform.position, rotation);
 			ufoCount++;
 			setUFO=Random.Range(1,ufoTimer+2);
 		} 

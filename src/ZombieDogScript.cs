@@ -103,8 +103,7 @@ public class ZombieDogScript : MonoBehaviour
     bool LineOfSight(Transform target)
     {
         // Unlike the zombie, this starts at the pivot height with no lift.
-        Vector3 newTargetPosition = new Vector3(transform.position.x,transform.position.y, transform.position.z);
-        if(Physics.Linecast(newTargetPosition, target.position, out hit)) {
+        if(Physics.Linecast(transform.position, target.position, out hit)) {
     if(hit.collider.gameObject.tag!="Level") {    
         return true;
         }
