@@ -12,7 +12,7 @@ public class Q_WaterProps : MonoBehaviour {
 		if(other.gameObject.tag == "Missle" && !other.gameObject.GetComponent<Rigidbody>().isKinematic) {
 			Debug.Log("Water Hit");	
 			
-			other.gameObject.rigidbody.velocity = new Vector3(0,0,0);
+			other.gameObject.rigidbody.velocity = Vector3.zero;
 			other.gameObject.GetComponent<Rigidbody>().isKinematic = true;
 			other.gameObject.transform.position = new Vector3(other.gameObject.transform.position.x, transform.position.y, other.gameObject.transform.position.z);
 		}

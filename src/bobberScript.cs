@@ -23,11 +23,11 @@ public class bobberScript : MonoBehaviour {
 			transform.position = new Vector3(transform.position.x, 589, transform.position.z);
 			Quaternion targetRotation;
 			
-			targetRotation = Quaternion.LookRotation(new Vector3(0,0,0)-transform.position);
+			targetRotation = Quaternion.LookRotation(Vector3.zero-transform.position);
 			
 			transform.rotation = targetRotation;
 			// Zeroing velocity before going kinematic leaves it floating still.
-			rigidbody.velocity = new Vector3(0,0,0);
+			rigidbody.velocity = Vector3.zero;
 			GetComponent<Rigidbody>().isKinematic = true;
 		}
 	}
