@@ -257,14 +257,14 @@ public class SneakPlayerScript : MonoBehaviour
 		
 		float phi = Mathf.PI * (3f - Mathf.Sqrt(5));
 		
-		float numDirectionsF = 2f / numDirections;
+		float step = 2f / numDirections;
 		
 		// i ranges from 1 to numDirections-1, so the index stays in bounds and entry 0 is never
 		// used.
 		int i = Random.Range(1,numDirections);
 			// Example: with numDirections 10 and i 3, the step is 0.2, so y = 0.6-1+0.1 = -0.3 and
 			// r = sqrt(0.91) ≈ 0.954.
-			float y = (i * numDirectionsF) - 1 + (numDirectionsF/2);
+			float y = (i * step) - 1 + (step/2);
 			float r = Mathf.Sqrt(1 - y*y);
 			float theta = i*phi;
 			float x = Mathf.Cos(theta) * r;

@@ -37,9 +37,9 @@ public class UFOMove : MonoBehaviour {
 		}
 		else if(beam == false && aliencounter == 0) {
 			// The beam is placed at a fixed height of -4, below the UFO.
-			Vector3 herePosition = new Vector3(transform.position.x, -4, transform.position.z);
+			Vector3 positionToStart = new Vector3(transform.position.x, -4, transform.position.z);
 			Quaternion rotation = Quaternion.Euler(270, 0, 0);
-			 clonebeam = Instantiate(beamPreFab, herePosition, rotation) as GameObject;
+			 clonebeam = Instantiate(beamPreFab, positionToStart, rotation) as GameObject;
 			beam = true;
 			beamcount = 0;
 		}
@@ -56,8 +56,8 @@ public class UFOMove : MonoBehaviour {
 				Destroy(clonebeam);
 				beam = false;
 				transform.Rotate(0,0,2);
-				Vector3 aliencloneh = new Vector3(transform.position.x, 0, transform.position.z);
-				Instantiate (alienPreFab, aliencloneh, Quaternion.identity);
+				Vector3 positionToSpawnAt = new Vector3(transform.position.x, 0, transform.position.z);
+				Instantiate (alienPreFab, positionToSpawnAt, Quaternion.identity);
 				gameController.GetComponent<SmashTVGameController>().alienCount++;
 				gameController.GetComponent<SmashTVGameController>().totalalienCount++;
 			}

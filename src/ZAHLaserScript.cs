@@ -121,31 +121,31 @@ public class ZAHLaserScript : MonoBehaviour {
 			//cube - used to test power for explosion
 			if(hit.rigidbody && hit.rigidbody.tag == "CubeTarget")
 		 	{
-		 	GameObject myBol3 = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
-			Destroy(myBol3, 0.5f);
+		 	GameObject clone1 = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
+			Destroy(clone1, 0.5f);
 		 	hit.rigidbody.AddForceAtPosition(spawnPoint.transform.forward * size, hit.point);
 		 	hit.transform.gameObject.GetComponent<cubeScript>().health--;
 		 	if(hit.transform.gameObject.GetComponent<cubeScript>().health < 0)
 		 	{
-		 	GameObject myBol5 = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
+		 	GameObject clone = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
 		 	Destroy(hit.transform.gameObject);
-			Destroy(myBol5, 0.5f);
+			Destroy(clone, 0.5f);
 		 	}
 		 	}
 		 	
 		 		if(hit.transform.gameObject.tag == "Level" ){
-		 		GameObject myBol8 = Instantiate(explosion2PreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
-		 		Destroy(myBol8, 0.5f);
-			GameObject myBol2 = Instantiate(decalHitWall, hit.point + hit.normal * floatInFrontOfWall, Quaternion.LookRotation(hit.normal)) as GameObject;
+		 		GameObject clone1 = Instantiate(explosion2PreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
+		 		Destroy(clone1, 0.5f);
+			GameObject clonebh = Instantiate(decalHitWall, hit.point + hit.normal * floatInFrontOfWall, Quaternion.LookRotation(hit.normal)) as GameObject;
 			// The wall mark is parented to what was hit so it moves with it, and it is removed
 			// after 5 seconds.
-			myBol2.transform.parent = hit.transform;
-			Destroy(myBol2, 5);
+			clonebh.transform.parent = hit.transform;
+			Destroy(clonebh, 5);
 		 		}
 		 			//bomb barrel
 		 	if(hit.rigidbody && hit.rigidbody.tag == "Barrel"){
-			GameObject myBol8 = Instantiate(explosion2PreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
-		 	Destroy(myBol8, 0.5f);
+			GameObject clone1 = Instantiate(explosion2PreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
+		 	Destroy(clone1, 0.5f);
 		 	hit.rigidbody.AddForceAtPosition(spawnPoint.transform.forward * size, hit.point);
 		 	hit.transform.gameObject.GetComponent<explosion>().health -= gameController.GetComponent<ZombieAlienHunter>().bulletStrength;
 		}
@@ -159,11 +159,11 @@ public class ZAHLaserScript : MonoBehaviour {
 			hit.transform.gameObject.GetComponent<ZAHautoAlienWalk>().health -= gameController.GetComponent<ZombieAlienHunter>().bulletStrength;
 			if(hit.transform.gameObject.GetComponent<ZAHautoAlienWalk>().health < 0){
 		 		hit.rigidbody.AddForceAtPosition(spawnPoint.transform.forward * size, hit.point);
-				GameObject myBol3 = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
-				GameObject myBol4 = Instantiate(gorePreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
-				Destroy(myBol4, 10);
+				GameObject clone = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
+				GameObject cloneGore = Instantiate(gorePreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
+				Destroy(cloneGore, 10);
 				Destroy(hit.transform.gameObject);
-				Destroy(myBol3, 0.5f);
+				Destroy(clone, 0.5f);
 				gameController.GetComponent<ZombieAlienHunter>().alienCount--;
 				gameController.GetComponent<ZombieAlienHunter>().kills++;
 			}
@@ -171,8 +171,8 @@ public class ZAHLaserScript : MonoBehaviour {
 			// estimate.
 			pos3.y = -0.029f;
 			Quaternion rot2 = Quaternion.Euler(90, Random.Range(0, 360), 0);				
-			GameObject myBol2 = Instantiate(bloodPreFab, pos3, rot2) as GameObject;
-			Destroy(myBol2, 15);
+			GameObject clone2 = Instantiate(bloodPreFab, pos3, rot2) as GameObject;
+			Destroy(clone2, 15);
 			}
 			
 			//ENEMY
@@ -181,8 +181,8 @@ public class ZAHLaserScript : MonoBehaviour {
 			hit.transform.gameObject.GetComponent<ZAHautoWalk>().health -= gameController.GetComponent<ZombieAlienHunter>().bulletStrength;
 			// Setting lookAngle to 360 on the enemy after a hit affects how it reacts.
 			hit.transform.gameObject.GetComponent<ZAHautoWalk>().lookAngle = 360;
-			GameObject myBol3 = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
-			Destroy(myBol3, 0.5f);
+			GameObject cloneBlood = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
+			Destroy(cloneBlood, 0.5f);
 			//is the bullet hits the zombie then create a blood decal on the floor below it
 			GetDistanceToGround(hit.transform.Find("MainMesh").transform.Find("Bip01").transform.Find("Bip01 Pelvis").transform.position);
 			//if the bullet hits the zombie and has no more health then kill the zombie
@@ -192,8 +192,8 @@ public class ZAHLaserScript : MonoBehaviour {
 			hit.rigidbody.AddForceAtPosition(spawnPoint.transform.forward * size, hit.point);
 			//get blood spots
 			GetDistanceToGround(hit.transform.Find("MainMesh").transform.Find("Bip01").transform.Find("Bip01 Pelvis").transform.position);
-				GameObject myBol4 = Instantiate(gorePreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
-				Destroy(myBol4, 10);
+				GameObject cloneGore = Instantiate(gorePreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
+				Destroy(cloneGore, 10);
 				gameController.GetComponent<ZombieAlienHunter>().kills++;
 				gameController.GetComponent<ZombieAlienHunter>().zombieCount--;
 				
@@ -219,23 +219,23 @@ public class ZAHLaserScript : MonoBehaviour {
 		 		//ZOMBIE DOG
 		 	if(hit.rigidbody && hit.rigidbody.tag == "ZombieDog" && hit.transform.gameObject.transform.Find("MainMesh").gameObject.activeSelf){
 			hit.transform.gameObject.GetComponent<ZombieDogScript>().health -= gameController.GetComponent<ZombieAlienHunter>().bulletStrength;
-			GameObject myBol3 = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
-			Destroy(myBol3, 0.5f);
+			GameObject cloneBlood = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
+			Destroy(cloneBlood, 0.5f);
 			//is the bullet hits the zombie then create a blood decal on the floor below it
 			GetDistanceToGround(hit.point);
 			if(hit.transform.gameObject.GetComponent<ZombieDogScript>().health <= 0)
 		 		{
 		 		hit.rigidbody.AddForceAtPosition(spawnPoint.transform.forward * size, hit.point);
-				GameObject myBol5 = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
+				GameObject clone = Instantiate(explosionPreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
 		 		
 			GetDistanceToGround(hit.point);
-				GameObject myBol4 = Instantiate(gorePreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
-				Destroy(myBol4, 0.7f);
+				GameObject cloneGore = Instantiate(gorePreFab, hit.point, spawnPoint.transform.rotation) as GameObject;
+				Destroy(cloneGore, 0.7f);
 				gameController.GetComponent<ZombieAlienHunter>().kills++;
 				gameController.GetComponent<ZombieAlienHunter>().zombieCount--;
 				
 				
-				Destroy(myBol5, 0.5f);
+				Destroy(clone, 0.5f);
 				Destroy(hit.transform.gameObject);
 				
 			}
@@ -268,7 +268,7 @@ public class ZAHLaserScript : MonoBehaviour {
     	//used to make it fast for building blood and stop after inital call
     	//numDirections is how many random lines cast
     	//maxdistance is max distance for blood decal below characters
-    	int y = 0;
+    	int count = 0;
     	// The numDirections argument is replaced with a random 5 to 29, so DIRECTIONS_COUNT has no
     	// effect.
     	numDirections = Random.Range(5, 30);
@@ -277,41 +277,41 @@ public class ZAHLaserScript : MonoBehaviour {
     	// a sphere in a spiral.
     	float inc = Mathf.PI * (3 - Mathf.Sqrt(5));
     	float off = 2.0f / numDirections;
-    	while(y < 30){
-    		y++;
+    	while(count < 30){
+    		count++;
     		// k runs from 1 to numDirections-1, so index 0 is never used and each ray's direction
     		// is fixed for its k.
     		int k = Random.Range (1, numDirections);
-		// The height runs from -1 to 1: with numDirections 10, off is 0.2 and k 1 gives y2 -0.7.
-		float y2 = (k * off) - 1 + (off / 2);
-		float r = Mathf.Sqrt(1 - y2 * y2);
+		// The height runs from -1 to 1: with numDirections 10, off is 0.2 and k 1 gives y -0.7.
+		float y = (k * off) - 1 + (off / 2);
+		float r = Mathf.Sqrt(1 - y * y);
 		float phi = k * inc;
-		var z = Mathf.Cos (phi) * r;
-		var z2 = Mathf.Sin (phi) * r;
+		var x = Mathf.Cos (phi) * r;
+		var z = Mathf.Sin (phi) * r;
 		
-		listOfDirections[k] = new Vector3(z, y2, z2);
+		listOfDirections[k] = new Vector3(x, y, z);
 		RaycastHit hit;
 		//only hit layer 8
 		if (Physics.Raycast (hitT, listOfDirections[k], out hit, MAX_DISTANCE, 256))  {		
 							//check the point at the part of mesh then create decal at ground with rotation along normal
 							float floatInFrontOfWall = 0.01f;
-							GameObject myBol2;
+							GameObject clonebh;
 							// One time in three the first blood prefab is used, otherwise the
 							// second; one mark in three is removed after 20 seconds and the rest
 							// stay.
 							if(Random.Range(0, 3) >= 2){
-							myBol2 = Instantiate(bloodPreFab, hit.point + hit.normal * floatInFrontOfWall, Quaternion.LookRotation(-hit.normal)) as GameObject;
+							clonebh = Instantiate(bloodPreFab, hit.point + hit.normal * floatInFrontOfWall, Quaternion.LookRotation(-hit.normal)) as GameObject;
 							}
 							else {
-							myBol2 = Instantiate(bloodPreFab2, hit.point + hit.normal * floatInFrontOfWall, Quaternion.LookRotation(-hit.normal)) as GameObject;
+							clonebh = Instantiate(bloodPreFab2, hit.point + hit.normal * floatInFrontOfWall, Quaternion.LookRotation(-hit.normal)) as GameObject;
 							}
-							myBol2.transform.parent = hit.transform;
+							clonebh.transform.parent = hit.transform;
 							if(Random.Range(0, 3) >= 2){
-							Destroy(myBol2, 20);
+							Destroy(clonebh, 20);
 							}
 							// After the first decal hit the loop ends, so at most one mark is made
 							// per call in up to 30 tries.
-							y = 30;
+							count = 30;
     }
 		
     	}

@@ -60,17 +60,17 @@ public class ZAHautoWalk : MonoBehaviour
 	void Update () 
 	{
 		// Requires a child named MainMesh; the lookup runs every frame.
-		GameObject theObject = transform.Find("MainMesh").gameObject;
+		GameObject MainMesh = transform.Find("MainMesh").gameObject;
 
 		// Beyond 60 units the mesh is hidden even after waking; waking only matters within that
 		// range.
 		if(Vector3.Distance(Target.transform.position, transform.position)>60.0f) {
-			theObject.SetActive(false);
+			MainMesh.SetActive(false);
 		} else if(isAwake==false && !LineOfSightDrawer(Target.transform)) {
-			theObject.SetActive(false);
+			MainMesh.SetActive(false);
 		} else {
 
-			theObject.SetActive(true);
+			MainMesh.SetActive(true);
 			// Once awake the zombie never sleeps again, even if it loses sight.
 			isAwake=true;
 		}
@@ -190,8 +190,8 @@ public class ZAHautoWalk : MonoBehaviour
 	// also checks for blocks in the way of linecast
 	// has to be checked before activating enemies
 
-	Vector3 newTargetPosition = new Vector3(transform.position.x,transform.position.y+1.0f, transform.position.z);
-	if(Physics.Linecast(newTargetPosition, target.position, out hit)) {
+	Vector3 eyePosition = new Vector3(transform.position.x,transform.position.y+1.0f, transform.position.z);
+	if(Physics.Linecast(eyePosition, target.position, out hit)) {
 	// Objects tagged Level block sight; hitting nothing also counts as not seen.
 	if(hit.collider.gameObject.tag!="Level") {	
 		return true;

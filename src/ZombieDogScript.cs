@@ -40,19 +40,19 @@ public class ZombieDogScript : MonoBehaviour
 	void Update () 
 	{
         // Needs a MainMesh child with a legacy Animation holding bark, walk_injured and eat clips.
-        GameObject theObject = transform.Find("MainMesh").gameObject;
+        GameObject MainMesh = transform.Find("MainMesh").gameObject;
         // Beyond 40 units the mesh is hidden, but sight below can show it again.
         if(Vector3.Distance(Target.transform.position, transform.position)>40.0f) {
-            theObject.SetActive(false);
+            MainMesh.SetActive(false);
         } else if(LineOfSight(Target.transform)==false) {
-            theObject.SetActive(false);
+            MainMesh.SetActive(false);
         }
         chaser=false;
 	        
                      
             // A target behind a wall means no chase, and the dog keeps wandering.
             if(LineOfSight(Target.transform)) {	
-                theObject.SetActive(true);
+                MainMesh.SetActive(true);
                   Distance = Vector3.Distance(Target.transform.position, transform.position);
         
                  if(Distance < lookAtDistance) {

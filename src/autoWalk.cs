@@ -141,7 +141,7 @@ public class autoWalk : MonoBehaviour {
 			myForward.y = 0;
 			myForward = myForward.normalized;
 			
-			Vector3 up = new Vector3(myForward.z, 0, -myForward.x);
+			Vector3 right = new Vector3(myForward.z, 0, -myForward.x);
 			
 			if(chaser)
 			{
@@ -153,7 +153,7 @@ public class autoWalk : MonoBehaviour {
 			{
 			
 			turnAngle();
-			transform.rotation = Quaternion.LookRotation (Vector3.RotateTowards(myForward, up*turnDirection, turnDegrees * Mathf.Deg2Rad*Time.deltaTime, 1000f));
+			transform.rotation = Quaternion.LookRotation (Vector3.RotateTowards(myForward, right*turnDirection, turnDegrees * Mathf.Deg2Rad*Time.deltaTime, 1000f));
 			}
 			
 			animator.SetFloat("Speed", speed);
@@ -193,9 +193,9 @@ public class autoWalk : MonoBehaviour {
 	
 		// The ray starts 1 unit above the pivot. Sight is true when the first collider hit is not
 		// tagged Level, and false when nothing is hit.
-		Vector3 offset = new Vector3(transform.position.x,transform.position.y+1,transform.position.z);
+		Vector3 eyePosition = new Vector3(transform.position.x,transform.position.y+1,transform.position.z);
 		
-		if(Physics.Linecast(offset, target.position, out hit))
+		if(Physics.Linecast(eyePosition, target.position, out hit))
 			{
 				if(hit.collider.gameObject.tag != "Level")
 				return true;
@@ -214,8 +214,8 @@ public class autoWalk : MonoBehaviour {
 	bool islookAt()
 	{
 			Vector3 toOther  =  (Target.transform.position - transform.position);
-        float i = Vector3.Angle(toOther, transform.forward);
-        if (i < fov)
+        float angle = Vector3.Angle(toOther, transform.forward);
+        if (angle < fov)
         {
 		return true;
         }	

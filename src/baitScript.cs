@@ -30,10 +30,10 @@ public class baitScript : MonoBehaviour {
 	
 	void OnTriggerStay(Collider other) {
 		if(other.gameObject.tag == "Enemy" ) {
-			float Target = Vector3.Distance(other.gameObject.transform.position,transform.position);
+			float distance = Vector3.Distance(other.gameObject.transform.position,transform.position);
 			Debug.Log("Distance.");
 			// A fish must come within 0.1 units to eat.
-			if(Target < 0.1) {
+			if(distance < 0.1) {
 				Debug.Log("Bait Ate.");
 				other.gameObject.GetComponent<fishSwim>().getBait = false;
 				Destroy(gameObject);

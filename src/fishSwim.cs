@@ -37,11 +37,11 @@ public class fishSwim : MonoBehaviour {
 		}
 		else {
 			
-		float catchFish = Vector3.Distance(Target.transform.position,transform.position);
+		float hookDistance = Vector3.Distance(Target.transform.position,transform.position);
 		bool chasingHook = false;
 		// Only one fish can be on the hook at a time, and the others ignore it meanwhile.
 		if(!GameObject.Find("Player").GetComponent<fishingScript>().fishOnHook) {
-			if(catchFish<biteDistance) {
+			if(hookDistance<biteDistance) {
 				// The hook counts only below the 589 water line. The bobber turns blue while a
 				// fish is chasing.
 				if(Target.transform.position.y<589) {
@@ -64,13 +64,13 @@ public class fishSwim : MonoBehaviour {
 				// A wandering fish goes back to physics and is steered by setting its velocity
 				// directly.
 				GetComponent<Rigidbody>().isKinematic = false;
-				Vector3 wtf = wayPoint - transform.position;
+				Vector3 toWayPoint = wayPoint - transform.position;
 				Vector3 newVelocity = rigidbody.velocity;
 				
 				Quaternion targetRotation = Quaternion.LookRotation(wayPoint - transform.position);
 				transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime *1);
 				if(!caught && !getBait) {
-					newVelocity = wtf.normalized * Speed;
+					newVelocity = toWayPoint.normalized * Speed;
 					rigidbody.velocity = newVelocity;
 					if((transform.position - wayPoint).magnitude <3) {
 						Wander();
@@ -80,7 +80,7 @@ public class fishSwim : MonoBehaviour {
 			
 			// Coming within 0.1 units of a free hook is a bite, whether the fish was chasing it or
 			// just passing.
-			if (catchFish<0.1f && !GameObject.Find("Player").GetComponent<fishingScript>().fishOnHook) {
+			if (hookDistance<0.1f && !GameObject.Find("Player").GetComponent<fishingScript>().fishOnHook) {
 				caught = true;
 				
 				GameObject.Find("Player").GetComponent<fishingScript>().newBobber.renderer.material.color = Color.green;

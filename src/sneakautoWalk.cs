@@ -158,7 +158,7 @@ public class sneakautoWalk : MonoBehaviour {
 			
 			// This is forward rotated 90° in the horizontal plane: (0,0,1) gives (1,0,0), so
 			// turning goes right.
-			Vector3 up = new Vector3(myForward.z, 0, -myForward.x);
+			Vector3 right = new Vector3(myForward.z, 0, -myForward.x);
 			
 			if(chaser)
 			{
@@ -172,7 +172,7 @@ public class sneakautoWalk : MonoBehaviour {
 			turnAngle();
 			// turnDegrees is in degrees per second: 12 normally, 90 when a layer-8 wall is within
 			// 1 unit.
-			transform.rotation = Quaternion.LookRotation (Vector3.RotateTowards(myForward, up*turnDirection, turnDegrees * Mathf.Deg2Rad*Time.deltaTime, 1000f));
+			transform.rotation = Quaternion.LookRotation (Vector3.RotateTowards(myForward, right*turnDirection, turnDegrees * Mathf.Deg2Rad*Time.deltaTime, 1000f));
 			}
 			
 			animator.SetFloat("Speed", speed);
@@ -224,9 +224,9 @@ public class sneakautoWalk : MonoBehaviour {
 	
 		// The ray starts 1 unit above the pivot. Sight is true when the first collider hit is not
 		// tagged Level, and false when nothing is hit.
-		Vector3 offset = new Vector3(transform.position.x,transform.position.y+1,transform.position.z);
+		Vector3 eyePosition = new Vector3(transform.position.x,transform.position.y+1,transform.position.z);
 		
-		if(Physics.Linecast(offset, target.position, out hit))
+		if(Physics.Linecast(eyePosition, target.position, out hit))
 			{
 				if(hit.collider.gameObject.tag != "Level")
 				return true;
@@ -247,8 +247,8 @@ public class sneakautoWalk : MonoBehaviour {
 	{
 			Vector3 toOther  =  (Target.transform.position - transform.position);
         // Angle is 0..180, so fov 160 covers everything except a 40° cone behind.
-        float i = Vector3.Angle(toOther, transform.forward);
-        if (i < fov)
+        float angle = Vector3.Angle(toOther, transform.forward);
+        if (angle < fov)
         {
 		return true;
         }	
