@@ -143,10 +143,10 @@ public class LaserScript : MonoBehaviour {
 		// size is both the hit range and the knockback force.
 		if (Physics.Raycast (collisionray, out hit, size)){
 				line.SetPosition(1, hit.point);
-				Vector3 pos3 = hit.point;
+				Vector3 bloodPosition = hit.point;
 				// This puts blood one unit below the hit object's pivot. The alien branch
 				// overrides the height.
-				pos3.y = hit.transform.gameObject.transform.position.y - 1;
+				bloodPosition.y = hit.transform.gameObject.transform.position.y - 1;
 			//starter
 			if (hit.rigidbody != null && hit.rigidbody.tag == "Starter"){
 					gameController.GetComponent<SmashTVGameController>().StartGame();
@@ -211,9 +211,9 @@ public class LaserScript : MonoBehaviour {
 					}
 					
 					//add blood
-					pos3.y = -0.029f;
+					bloodPosition.y = -0.029f;
 				Quaternion rot = Quaternion.Euler(90,Random.Range(0,360),0);
-				GameObject clone2 = Instantiate(bloodPreFab, pos3, rot) as GameObject;
+				GameObject clone2 = Instantiate(bloodPreFab, bloodPosition, rot) as GameObject;
 				Destroy(clone2,15.0f);
 			}
 			

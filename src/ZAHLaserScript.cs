@@ -108,9 +108,9 @@ public class ZAHLaserScript : MonoBehaviour {
 		 	line.SetPosition(1, hit.point);
 
 		 	//used to position blood on floor
-		 	Vector3 pos3 = hit.point;
+		 	Vector3 bloodPosition = hit.point;
 			// Floor height for blood is taken as one unit below the object that was hit.
-			pos3.y = hit.transform.gameObject.transform.position.y - 1.0f;	
+			bloodPosition.y = hit.transform.gameObject.transform.position.y - 1.0f;	
 			
 			//starter
 		 	if(hit.rigidbody && hit.rigidbody.tag == "Starter")
@@ -169,9 +169,9 @@ public class ZAHLaserScript : MonoBehaviour {
 			}
 			// Alien blood is always placed at the fixed floor height -0.029, replacing the earlier
 			// estimate.
-			pos3.y = -0.029f;
-			Quaternion rot2 = Quaternion.Euler(90, Random.Range(0, 360), 0);				
-			GameObject clone2 = Instantiate(bloodPreFab, pos3, rot2) as GameObject;
+			bloodPosition.y = -0.029f;
+			Quaternion rot = Quaternion.Euler(90, Random.Range(0, 360), 0);				
+			GameObject clone2 = Instantiate(bloodPreFab, bloodPosition, rot) as GameObject;
 			Destroy(clone2, 15);
 			}
 			
