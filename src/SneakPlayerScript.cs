@@ -186,8 +186,8 @@ public class SneakPlayerScript : MonoBehaviour
 				hit.rigidbody.AddForceAtPosition(spawnPoint.transform.forward * size, hit.point);
 				GetDistanceToGround(hit.transform.Find("MainMesh").transform.Find("python").transform.Find("hips").transform.position);
 		
-				GameObject explosion2 = Instantiate(gorePreFab,hit.point,spawnPoint.transform.rotation) as GameObject;
-				Destroy(explosion2, 10f);	
+				GameObject gore = Instantiate(gorePreFab,hit.point,spawnPoint.transform.rotation) as GameObject;
+				Destroy(gore, 10f);	
 						
 						gameController.GetComponent<TheSneakGameController>().kills+=1;
 						gameController.GetComponent<TheSneakGameController>().zombieCount-=1;
