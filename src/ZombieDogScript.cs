@@ -58,7 +58,7 @@ public class ZombieDogScript : MonoBehaviour
                  if(Distance < lookAtDistance) {
                    
                       lookAt();
-                     transform.Find("MainMesh").gameObject.animation.Play("bark");
+                     MainMesh.animation.Play("bark");
                     chaser=true;
                     shootTimer-=Time.deltaTime;
                     if(shootTimer<0.0f) {
@@ -81,10 +81,10 @@ public class ZombieDogScript : MonoBehaviour
                 // Speed 0 plays eat in place; any other speed walks.
                 if(speed!=0) {
                 
-                transform.Find("MainMesh").gameObject.animation.Play("walk_injured");
+                MainMesh.animation.Play("walk_injured");
                 } else {
                     
-                    transform.Find("MainMesh").gameObject.animation.Play("eat");
+                    MainMesh.animation.Play("eat");
                 }
                 
                 Vector3 velocity = transform.forward;
