@@ -73,11 +73,6 @@ public class UFOMove : MonoBehaviour {
 			gameController.GetComponent<SmashTVGameController>().ufoCount--;
 		}
 	}
-	//distance towards the target
-	Vector3 Distance(){
-		return target.transform.position - transform.position;
-	}
-	
 	Vector3 Wiggle(){
 		return Random.insideUnitSphere * turbulence;
 	}

@@ -81,12 +81,6 @@ public class ZAHUFOMove : MonoBehaviour
 		}
 	}
 	
-	private Vector3 Distance()
-	{
-	    return target.transform.position - transform.position;
-		
-	}
-
     private Vector3 Wiggle()
     {
         return Random.insideUnitSphere * turbulence;
